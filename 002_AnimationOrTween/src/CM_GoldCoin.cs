@@ -1,0 +1,23 @@
+using UnityEngine;
+
+/// <summary>
+/// Coin that adds currency and counts toward C3Rule when the player touches it.
+/// </summary>
+public class CM_GoldCoin : MonoBehaviour {
+
+    public int quantity=10;
+
+    void OnTriggerEnter(Collider col)
+    {
+
+        if (col.tag == "Player")
+        {
+            (base.gameObject.transform.FindChild("GameObject").GetComponent<MeshRenderer>() as Renderer).enabled = false;
+            base.gameObject.transform.FindChild("Glow").gameObject.SetActive(true); 
+            GameDataManger.IncreaseCurrencyAmountSFX(quantity);
+            C3Rule.getItemCnt++;
+            // The 0.6 s delay lets the glow effect play before removal.
+            Object.Destroy(base.gameObject,0.6f);
+        }
+    }
+}

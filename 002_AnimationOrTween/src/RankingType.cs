@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Null is zero, so an unset ranking field reads as no movement.
+/// </summary>
+public enum RankingType
+{
+	Null,
+	Up,
+	Down,
+}
