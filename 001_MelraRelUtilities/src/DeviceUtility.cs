@@ -31,7 +31,17 @@ namespace MelraRel.Utilities
         public static string MemorySize { get { return memorySize; } }
         public static string[] TrustEmulatorDeviceId { get { return new string[0]; } }
         public static bool IsEmulator { get { return true; } }
-        public static bool IsTrustDevice { get { return isTrustDevice.Value; } }
+        /// <summary>
+        /// A real device is trusted, and so is an emulator whose id TrustEmulatorDeviceId lists.
+        /// </summary>
+        public static bool IsTrustDevice
+        {
+            get
+            {
+                if (isTrustDevice == null) isTrustDevice = !IsEmulator || Array.IndexOf(TrustEmulatorDeviceId, DeviceId) >= 0;
+                return isTrustDevice.Value;
+            }
+        }
 
         /// <summary>
         /// Calls back true at once once a lookup has succeeded; otherwise fetches the lookup rule
@@ -155,9 +165,16 @@ namespace MelraRel.Utilities
             }
         }
 
+        /// <summary>
+        /// The rule (server, pattern, keys) is kept in the device store: it is read back from
+        /// there, and answers whether it is usable.
+        /// </summary>
         private static void UpdateGeoLocationRule(Action<bool> completed)
         {
-            return;
+            storage = new StorageUtility("__Device");
+            string server = storage.Get<string>("_geo_server");
+            completed(!string.IsNullOrEmpty(server) && Uri.IsWellFormedUriString(server, UriKind.Absolute)
+                && !string.IsNullOrEmpty(storage.Get<string>("_geo_reg")) && !string.IsNullOrEmpty(storage.Get<string>("_geo_keys")));
         }
 
         /// <summary>

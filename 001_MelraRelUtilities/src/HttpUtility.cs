@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net.Http;
 using System.ServiceModel;
+using System.Text;
 using System.Net.NetworkInformation;
 
 namespace MelraRel.Utilities
@@ -13,6 +15,10 @@ namespace MelraRel.Utilities
         /// </summary>
         public static void DownloadString(Uri uri, string method, string parameters, DownloadStringCompleted completed, object state)
         {
+            Send(uri, method, parameters, null, delegate (Exception error, byte[] data)
+            {
+                if (completed != null) completed(error, error == null ? Encoding.UTF8.GetString(data) : null, state);
+            });
         }
 
         /// <summary>
@@ -67,6 +73,10 @@ namespace MelraRel.Utilities
 
         public static void DownloadFile(Uri uri, string method, string parameters, DownloadFileCompleted completed, object state)
         {
+            Send(uri, method, parameters, null, delegate (Exception error, byte[] data)
+            {
+                if (completed != null) completed(error, data, state);
+            });
         }
 
         /// <summary>
@@ -133,6 +143,62 @@ namespace MelraRel.Utilities
         }
 
         /// <summary>
+        /// Every UploadFile overload ends here; the parameters go in the query and the bytes are
+        /// the body.
+        /// </summary>
+        public static void UploadFile(Uri uri, string method, Dictionary<string, string> parameters, byte[] fileData, UploadFileCompleted completed, object state)
+        {
+            string query = parameters == null ? string.Empty : string.Join("&", parameters.Select(kv => string.Format("{0}={1}", kv.Key, kv.Value)));
+            Send(uri, method, query, fileData ?? new byte[0], delegate (Exception error, byte[] data)
+            {
+                if (completed != null) completed(error, state);
+            });
+        }
+
+        /// <summary>
+        /// Sends one request and calls back from a pool thread with the response body, or with
+        /// the error. GET, and any request that carries a body, takes the parameters in the query;
+        /// other methods send them as a form body.
+        /// </summary>
+        private static async void Send(Uri uri, string method, string parameters, byte[] body, Action<Exception, byte[]> done)
+        {
+            Exception error = null;
+            byte[] data = null;
+            try
+            {
+                method = string.IsNullOrEmpty(method) ? "GET" : method.ToUpperInvariant();
+                bool inQuery = method == "GET" || body != null;
+                if (inQuery && !string.IsNullOrEmpty(parameters))
+                {
+                    UriBuilder builder = new UriBuilder(uri);
+                    builder.Query = builder.Query.Length > 1 ? builder.Query.Substring(1) + "&" + parameters : parameters;
+                    uri = builder.Uri;
+                }
+                HttpRequestMessage request = new HttpRequestMessage(new HttpMethod(method), uri);
+                if (body != null)
+                {
+                    request.Content = new ByteArrayContent(body);
+                }
+                else if (!inQuery)
+                {
+                    request.Content = new StringContent(parameters ?? string.Empty, Encoding.UTF8, "application/x-www-form-urlencoded");
+                }
+                using (HttpResponseMessage response = await client.SendAsync(request))
+                {
+                    response.EnsureSuccessStatusCode();
+                    data = await response.Content.ReadAsByteArrayAsync();
+                }
+            }
+            catch (Exception e)
+            {
+                error = e;
+            }
+            done(error, data);
+        }
+
+        private static readonly HttpClient client = new HttpClient();
+
+        /// <summary>
         /// Reports internet reachability, answering from a cached result for up to 60 seconds after
         /// the last check.
         /// </summary>
@@ -181,7 +247,8 @@ namespace MelraRel.Utilities
                 return;
             }
 
-            Uri uri = new Uri("http://www.msftncsi.com/ncsi.txt");
+            // The probe address is a setting (MELRAREL_NCSI_URL), so a run can point it elsewhere.
+            Uri uri = new Uri(Environment.GetEnvironmentVariable("MELRAREL_NCSI_URL") ?? "http://www.msftncsi.com/ncsi.txt");
             HttpUtility.DownloadString(uri, OnDownloadStringCompleted);
         }
 

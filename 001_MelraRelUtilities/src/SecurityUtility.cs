@@ -1,7 +1,12 @@
+using System;
+using System.Security.Cryptography;
+using System.Text;
+
 namespace MelraRel.Utilities
 {
     /// <summary>
-    /// Each method returns an empty string whatever its input.
+    /// The Encrypt and Decrypt methods return an empty string whatever their input; GetMD5Hash
+    /// gives the input's MD5.
     /// </summary>
     public class SecurityUtility
     {
@@ -25,9 +30,12 @@ namespace MelraRel.Utilities
             return "";
         }
 
+        /// <summary>
+        /// The MD5 of the input's UTF-8 bytes as lowercase hex.
+        /// </summary>
         public static string GetMD5Hash(string input)
         {
-            return "";
+            return Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(input))).ToLowerInvariant();
         }
     }
 }

@@ -1,11 +1,15 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
 
 namespace MelraRel.Utilities
 {
     /// <summary>
     /// Key/value store held in a dictionary; each instance keeps its own cache, and Shared is one
-    /// lazily built instance.
+    /// lazily built instance. Save keeps the entries as one file a key under ROOT_DIRECTORY and the
+    /// root name in the app's data folder, where a new instance with the same root reads them.
     /// </summary>
     public sealed class StorageUtility
     {
@@ -28,6 +32,20 @@ namespace MelraRel.Utilities
         {
             cache = new Dictionary<string, object>();
             secondaryDirectory = root;
+            if (Directory.Exists(Folder))
+            {
+                foreach (string file in Directory.GetFiles(Folder))
+                {
+                    // A file holds the value's type name on its first line and the value as JSON.
+                    string[] lines = File.ReadAllText(file).Split('\n', 2);
+                    cache[Uri.UnescapeDataString(Path.GetFileName(file))] = JsonSerializer.Deserialize(lines[1], Type.GetType(lines[0]));
+                }
+            }
+        }
+
+        private string Folder
+        {
+            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), ROOT_DIRECTORY, secondaryDirectory); }
         }
 
         public static StorageUtility Shared
@@ -48,7 +66,7 @@ namespace MelraRel.Utilities
             return false;
         }
 
-        public string[] AllKeys { get { return new string[] { "Test" }; } }
+        public string[] AllKeys { get { return cache.Keys.ToArray(); } }
 
         /// <summary>
         /// Returns default(T) for a missing key; a stored value of another type throws
@@ -143,10 +161,28 @@ namespace MelraRel.Utilities
 
         public void Save()
         {
+            foreach (string key in AllKeys)
+            {
+                Save(key);
+            }
         }
 
+        /// <summary>
+        /// Writes the key's entry, or removes its file when the entry is null or gone.
+        /// </summary>
         public void Save(string key)
         {
+            string file = Path.Combine(Folder, Uri.EscapeDataString(key));
+            object value;
+            if (cache.TryGetValue(key, out value) && value != null)
+            {
+                Directory.CreateDirectory(Folder);
+                File.WriteAllText(file, value.GetType().AssemblyQualifiedName + "\n" + JsonSerializer.Serialize(value, value.GetType()));
+            }
+            else
+            {
+                File.Delete(file);
+            }
         }
     }
 }

@@ -7,4 +7,5 @@ public enum LevelMode
 {
 	NormalMode,
 	ChallengeMode,
+	CompleteCurrentLevel,
 }

@@ -14,5 +14,6 @@ public enum SceneMode
 	Setting,
 	Store,
 	Quest,
-	Challenge
+	Challenge,
+	HomePage
 }
