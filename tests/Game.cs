@@ -6,6 +6,17 @@ using Xunit;
 
 public abstract class GameTest
 {
+	/// <summary>The game's servers for every test: the settings point at it.</summary>
+	protected static readonly GameServer server = new GameServer();
+
+	static GameTest()
+	{
+		System.Environment.SetEnvironmentVariable("UPDATE_URL", server.url + "update.xml");
+		System.Environment.SetEnvironmentVariable("ORDER_URL", server.url + "order");
+		System.Environment.SetEnvironmentVariable("RECOMMEND_URL", server.url + "recommend/");
+		System.Environment.SetEnvironmentVariable("RECOMMEND_LINK", "market://details?id=promoted");
+	}
+
 	protected GameTest()
 	{
 		Host.Reset();
@@ -18,6 +29,8 @@ public abstract class GameTest
 		Application.quitRequested = false;
 		AndroidJavaObject.calls.Clear();
 		AudioListener.volume = 1f;
+		lock (server.received) server.received.Clear();
+		server.files.Clear();
 		Localization.language = "English";
 		UnityEngine.Random.seed = 1;
 	}

@@ -42,7 +42,8 @@ public class PurchaseRecordToHZ : MonoBehaviour {
             status = 3;
         }
 
-        url = "https://orders.example/androidorder?method=0";
+        // The order server's address is a setting (ORDER_URL).
+        url = System.Environment.GetEnvironmentVariable("ORDER_URL") ?? "https://orders.example/androidorder?method=0";
         appId = 177;
         typeName = "GOOGLE";
         channel = "133";

@@ -105,9 +105,8 @@ public class Recommendation : MonoBehaviour
 	{
 		if (hasReceived && showButton && buttonTexture!= null) 
 		{			
-			// Width and height come from the texture's height and width, so they are the same only
-			// for square images.
-			if (GUI.Button (new Rect (0, 0, buttonTexture.height, buttonTexture.width), buttonTexture, buttonStyle)) 
+			// The button is the texture's size.
+			if (GUI.Button (new Rect (0, 0, buttonTexture.width, buttonTexture.height), buttonTexture, buttonStyle)) 
 			{
 				OpenRecommendation ();				
 			}

@@ -11,7 +11,8 @@ public class UpdateUI : MonoBehaviour
     public UILabel versionLabel;
     public UILabel descLabel;
 
-    private static string uri = "http://updates.example/update/xtreme_moto_update.xml";
+    // The update server's address is a setting (UPDATE_URL; UPDATE_DEBUG_URL in a debug build).
+    private static string uri = Environment.GetEnvironmentVariable("UPDATE_URL") ?? "http://updates.example/update/xtreme_moto_update.xml";
     private static string nodePathName = "google_iab";
     private static string link, desc, version, title;
     private static string updateSuffix;
@@ -21,7 +22,7 @@ public class UpdateUI : MonoBehaviour
     {
         if (Debug.isDebugBuild)
         {
-            uri = "http://192.168.1.109/testxml/xtreme_moto_update.xml";
+            uri = Environment.GetEnvironmentVariable("UPDATE_DEBUG_URL") ?? "http://192.168.1.109/testxml/xtreme_moto_update.xml";
         }
         updateSuffix = Localization.Get("UpdateSuffix");
         
