@@ -118,11 +118,9 @@ public class StartTests : GameTest
 		return png;
 	}
 
-	[Fact]
-	public void EscapeShowsTheQuitPanelAndThePromotionButtonOpensItsLink()
+	static Recommendation Promotion()
 	{
 		Recommendation rec = null;
-		GameQuit quit = null;
 		Host.Build(delegate
 		{
 			rec = Obj("Recommendation", null, typeof(Recommendation)).GetComponent<Recommendation>();
@@ -132,26 +130,35 @@ public class StartTests : GameTest
 			rec.quitUINoNetWork = Obj("QuitUINoNetwork", rec.gameObject);
 			rec.OnQuitIcon = Obj("QuitIcon", rec.gameObject, typeof(UITexture), typeof(Collider)).GetComponent<UITexture>();
 			rec.buttonObj = Obj("Promotion", rec.gameObject);
-			quit = rec.quitUI.GetComponent<GameQuit>();
 		});
+		Step();
+		Host.StepUntil(() => GameObject.Find("RecommendModel") == null);
 		Host.PressKey(KeyCode.Escape);
 		Step();
+		return rec;
+	}
+
+	[Fact]
+	public void EscapeShowsTheQuitPanelAndThePromotionButtonOpensItsLink()
+	{
+		Recommendation rec = Promotion();
 		Assert.Equal(new Vector3(0, 400, 0), rec.quitUINoNetWork.transform.localPosition);
 		Assert.Equal(Vector3.zero, rec.quitUI.transform.localPosition);
 
+		Host.Reset();
 		server.files["/recommend/recommend1.png"] = Png(120, 40);
 		server.files["/recommend/recommend2.png"] = Png(64, 32);
-		Host.StepUntil(() => rec.OnQuitIcon.mainTexture != null);
+		rec = Promotion();
 		Assert.Equal(64, rec.OnQuitIcon.width);
 		Assert.Equal(new Vector3(64, 32, 1), rec.OnQuitIcon.collider.size);
-		Host.PressKey(KeyCode.Escape);
-		Step();
 		Assert.Equal(new Vector3(0, 400, 0), rec.quitUI.transform.localPosition);
+		Assert.Equal(Vector3.zero, rec.quitUINoNetWork.transform.localPosition);
 
 		GUI.tap = new Vector2(100, 10);
 		Step();
 		Assert.Equal("market://details?id=promoted", Application.openedURLs.Last());
 
+		GameQuit quit = rec.quitUI.GetComponent<GameQuit>();
 		quit.transform.FindChild("ButtonNo").SendMessage("OnClick");
 		Assert.Equal(new Vector3(0, -800, 0), rec.quitUI.transform.localPosition);
 		quit.transform.FindChild("ButtonYes").SendMessage("OnClick");

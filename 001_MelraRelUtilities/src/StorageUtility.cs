@@ -45,7 +45,7 @@ namespace MelraRel.Utilities
 
         private string Folder
         {
-            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), ROOT_DIRECTORY, secondaryDirectory); }
+            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), ROOT_DIRECTORY, secondaryDirectory); }
         }
 
         public static StorageUtility Shared
