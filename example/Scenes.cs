@@ -82,11 +82,12 @@ public static class Scenes
 	public static void MainMenu()
 	{
 		GameObject root = Obj("UI Root", null);
-		Finger(root);
+		Prefabs();
+		HomePage(root);
 		Tip(root);
 		CurrencyLabelUI currency = Obj("Currency", root, typeof(CurrencyLabelUI)).GetComponent<CurrencyLabelUI>();
 		currency.currencyLabel = Label("Amount", currency.gameObject);
-		DailyBonus bonus = DailyBonus(root);
+		DailyBonus bonus = DailyBonus(root.transform.FindChild("Hompage").gameObject);
 
 		HolidayGift gift = Obj("HolidayGift", root, typeof(HolidayGift)).GetComponent<HolidayGift>();
 		gift.gold = 2000;
@@ -134,5 +135,184 @@ public static class Scenes
 		config.GetComponent<MotoConfig>().price = price;
 		config.GetComponent<MotoConfig>().upgradePriceInc = upgradePrices;
 		Host.RegisterPrefab("Motorbikes/moto" + id + "Config", config);
+	}
+
+	/// <summary>The prefabs the menus load: bikes, the prompt, the promotion bundles, the refit effect.</summary>
+	public static void Prefabs()
+	{
+		for (int id = 1; id <= 5; id++) RegisterBike(id, id == 5 ? 20 : 1000 * id, 500 * id, 1000 * id);
+		Host.Build(delegate
+		{
+			PromptUI prompt = Obj("PromptUI", null, typeof(PromptUI)).GetComponent<PromptUI>();
+			prompt.label = Label("Label", prompt.gameObject);
+			Host.RegisterPrefab("UI/PromptUI", prompt.gameObject);
+			Host.RegisterPrefab("QuestItems/MotoRefitEffect", Obj("MotoRefitEffect", null));
+			for (int i = 1; i <= 4; i++)
+			{
+				PromoBundleUI bundle = Obj("PromoBundle" + i, null, typeof(PromoBundleUI)).GetComponent<PromoBundleUI>();
+				bundle.itemId = "com.xmoto.promobundle" + i;
+				bundle.processingUI = Obj("Processing", bundle.gameObject);
+				bundle.processingUI.SetActive(false);
+				bundle.originalPriceLabel = Label("OriginalPrice", bundle.gameObject);
+				bundle.discountPriceLabel = Label("Price", bundle.gameObject);
+				Host.RegisterPrefab("UI/PromoBundle" + i, bundle.gameObject);
+			}
+		});
+	}
+
+	static GameObject Button(string name, GameObject parent, params System.Type[] more)
+	{
+		GameObject b = Obj(name, parent, typeof(UISprite), typeof(UIButton), typeof(Collider));
+		foreach (System.Type t in more) b.AddComponent(t);
+		return b;
+	}
+
+	/// <summary>
+	/// The home menu: tabs, chapters and their levels, the garage with upgrades, rider outfits, the
+	/// store (gold packs, saves for gold, the billing interface), the unlock dialogue and the
+	/// selection triggers, named as the scripts look them up.
+	/// </summary>
+	public static void HomePage(GameObject root)
+	{
+		GameObject home = Obj("Hompage", root, typeof(HomePageUIManager));
+		HomePageUIManager m = home.GetComponent<HomePageUIManager>();
+		Finger(home);
+		GameObject spree = Obj("NoviceSpree", home, typeof(NoviceSpree));
+		spree.transform.localScale = Vector3.zero;
+		Label("GoldCount", Obj("Center", spree));
+		Label("SaveFileCount", spree.transform.FindChild("Center").gameObject);
+		Obj("RetrieveBonusButton", spree);
+
+		GameObject tabs = Obj("Tabs", home, typeof(HomePageUI));
+		foreach (string tab in new[] { "Play", "Motor", "Player", "Staticts", "Setting", "Quest", "Challenge", "Deposit" })
+		{
+			GameObject t = Button(tab, tabs);
+			t.tag = "MenuButton";
+			Obj("Background", t, typeof(Animation));
+			Obj("bg", t).SetActive(false);
+		}
+
+		GameObject trigger = Obj("SelectTrigger", home, typeof(StatusChangeTigger));
+		m.points = Obj("Points", home);
+		m.scenes = Obj("Scenes", Obj("ScrollScenes", home, typeof(UIScrollView)));
+		for (int i = 1; i <= 6; i++)
+		{
+			Obj("Point" + i, m.points, typeof(UISprite)).tag = "ScenePoint";
+			GameObject scene = Button("Scene" + i, m.scenes, typeof(SceneStatusManager));
+			scene.tag = "SelectButton";
+			SceneStatusManager status = scene.GetComponent<SceneStatusManager>();
+			status.lockSprite = Obj("Lock", scene);
+			status.starCountLabel = Label("Count", Obj("Stars", scene));
+			status.unlockRequirement = Obj("Requirement", scene);
+			Label("LabelStar", status.unlockRequirement);
+			Label("LabelCoins", status.unlockRequirement);
+			status.unlockRequiredStarsCount = (i - 1) * 12;
+			status.unlockPrice = 500 * i;
+		}
+
+		m.detailsBG = Obj("DetailsBG", home, typeof(UISprite));
+		m.Levels = Obj("Levels", Obj("Anchor", Obj("Panel", Obj("Details", home))), typeof(LevelsUI), typeof(LevelLoad));
+		LevelsUI levels = m.Levels.GetComponent<LevelsUI>();
+		levels.sceneName = Label("SceneName", m.Levels);
+		levels.levels = new GameObject[8];
+		for (int i = 0; i < 8; i++)
+		{
+			GameObject level = levels.levels[i] = Button("Level" + (i + 1), m.Levels);
+			Label("Label", level);
+			Obj("Lock", level, typeof(UISprite));
+			for (int s = 1; s <= 3; s++) Obj("Star" + s, level, typeof(UISprite));
+		}
+
+		m.motoAttribute = Obj("MotoAttribute", home);
+		m.motoAttribute.tag = "MotoAttribute";
+		foreach (string bar in new[] { "Speed", "Jump", "Weight" }) Obj(bar, m.motoAttribute, typeof(UISlider));
+		m.motos = Obj("Motos", Obj("ScrollMotos", home, typeof(UIScrollView)), typeof(UIGrid));
+		for (int id = 1; id <= 5; id++)
+		{
+			GameObject moto = Button("Moto" + id, m.motos, typeof(MotorStatus));
+			moto.tag = "SelectButton";
+			MotorStatus status = moto.GetComponent<MotorStatus>();
+			status.motorId = id;
+			status.unlockTokenType = id == 5 ? MotorStatus.UnlockTokenType.Blueprint : MotorStatus.UnlockTokenType.Goldcoin;
+			status.lockSprite = Obj("Lock", moto, typeof(UISprite)).GetComponent<UISprite>();
+			status.unlockUI = Obj("Unlock", moto);
+			status.priceLabel = Label("Price", status.unlockUI);
+			status.unlockTokenIcon = Obj("Token", status.unlockUI, typeof(UISprite)).GetComponent<UISprite>();
+			Obj("MotoPic", moto, typeof(UISprite), typeof(Animation));
+			GameObject upgrade = status.upgradeUI = Obj("Upgrade", moto, typeof(UpgradeUICtrl));
+			UpgradeUICtrl ctrl = upgrade.GetComponent<UpgradeUICtrl>();
+			ctrl.rootObj = moto;
+			ctrl.statusChangeObj = trigger;
+			ctrl.maxUI = Obj("Max", upgrade);
+			ctrl.upgradeUI = Obj("UpgradeUI", upgrade, typeof(UpgradeUI));
+			UpgradeUI ui = ctrl.upgradeUI.GetComponent<UpgradeUI>();
+			ui.priceValue = Label("Price", ctrl.upgradeUI);
+			ui.curLv = Label("CurLv", ctrl.upgradeUI);
+			ui.targetLv = Label("TargetLv", ctrl.upgradeUI);
+		}
+
+		GameObject personTrigger = Obj("PersonTrigger", home, typeof(PlayerTriggerMove));
+		m.persons = personTrigger;
+		m.person = Obj("Person", home, typeof(UISprite));
+		GameObject outfitTrigger = Obj("OutfitTrigger", home, typeof(PlayerStatusChangeTigger));
+		outfitTrigger.GetComponent<PlayerStatusChangeTigger>().person = m.person;
+		personTrigger.GetComponent<PlayerTriggerMove>().trigger = outfitTrigger;
+		m.suits = Obj("Suits", home);
+		GameObject unlockOutfit = Button("UnlockOutfit", Obj("OutfitPanel", home), typeof(UnlockOutfit));
+		for (int id = 1; id <= 3; id++)
+		{
+			GameObject suit = Button("Suit" + id, m.suits, typeof(OutfitStatus));
+			suit.tag = "RiderOutfit";
+			suit.transform.localPosition = new Vector3(200 * id, 0, 0);
+			Obj("Background", suit, typeof(Animation));
+			OutfitStatus outfit = suit.GetComponent<OutfitStatus>();
+			outfit.OutfitId = id;
+			outfit.price = 1000 * (id - 1);
+			outfit.priceLabel = Label("Price", suit);
+			outfit.unlockButton = Obj("Unlock", suit);
+		}
+
+		foreach (string panel in new[] { "Setting", "AchieveBg", "AchieveList", "QuestBg", "ChallengeBg", "QuestList", "Challenge", "Rank", "VideoAd", "PromoBtn", "Spree" })
+		{
+			GameObject p = Obj(panel, home);
+			typeof(HomePageUIManager).GetField(panel == "Setting" ? "setting" : panel == "Challenge" ? "Challenge" : panel.Substring(0, 1).ToLower() + panel.Substring(1)).SetValue(m, p);
+		}
+		m.rateGame = Obj("RateGame", home, typeof(RateGame));
+		m.rateGame.GetComponent<RateGame>().bonusPrompt = Obj("Bonus", m.rateGame);
+		m.rateGame.transform.localScale = Vector3.zero;
+
+		UnlockBehaviour unlock = Obj("UnlockDialogue", home, typeof(UnlockBehaviour)).GetComponent<UnlockBehaviour>();
+		unlock.buttonOk = Button("Ok", unlock.gameObject).GetComponent<UIButton>();
+		unlock.promptLabel = Label("Prompt", unlock.gameObject);
+
+		m.store = Obj("Store", home);
+		m.store.transform.localScale = Vector3.zero;
+		Obj("ProcessingPrompt", m.store).SetActive(false);
+		GameObject interfaceObj = m.interfaceObj = Obj("Interface", root, typeof(IABInterface), typeof(PurchaseRecordToHZ));
+		IABInterface iab = interfaceObj.GetComponent<IABInterface>();
+		iab.itemsRoot = Obj("GoldPacks", m.store).transform;
+		int[] packs = { 5000, 12000, 30000 };
+		for (int i = 0; i < packs.Length; i++)
+		{
+			PurchaseGold pack = Button("Pack", Obj("Item" + (i + 1), iab.itemsRoot.gameObject), typeof(PurchaseGold)).GetComponent<PurchaseGold>();
+			pack.amount = packs[i];
+			pack.itemId = "com.xmoto.gold" + packs[i];
+			pack.price = 6f * (i * 2 + 1);
+			pack.priceLabel = Label("Price", pack.gameObject);
+			pack.processingUI = m.store.transform.FindChild("ProcessingPrompt").gameObject;
+		}
+		GameObject saves = Obj("Saves", m.store);
+		int[] counts = { 5, 999999 };
+		for (int i = 0; i < counts.Length; i++)
+		{
+			GameObject row = Obj("SaveRow" + (i + 1), saves);
+			Label("Count", row);
+			Label("Price", row);
+			Label("OldPrice", row);
+			SaveStoreGold pack = row.AddComponent<SaveStoreGold>();
+			pack.proId = "com.xmoto.save" + counts[i];
+			pack.saveCount = counts[i];
+			pack.price = i == 0 ? 400 : 5000;
+		}
 	}
 }
