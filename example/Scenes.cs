@@ -288,6 +288,7 @@ public static class Scenes
 		m.store = Obj("Store", home);
 		m.store.transform.localScale = Vector3.zero;
 		Obj("ProcessingPrompt", m.store).SetActive(false);
+		Obj("GoldProcessing", m.store).SetActive(false);
 		GameObject interfaceObj = m.interfaceObj = Obj("Interface", root, typeof(IABInterface), typeof(PurchaseRecordToHZ));
 		IABInterface iab = interfaceObj.GetComponent<IABInterface>();
 		iab.itemsRoot = Obj("GoldPacks", m.store).transform;
@@ -299,7 +300,7 @@ public static class Scenes
 			pack.itemId = "com.xmoto.gold" + packs[i];
 			pack.price = 6f * (i * 2 + 1);
 			pack.priceLabel = Label("Price", pack.gameObject);
-			pack.processingUI = m.store.transform.FindChild("ProcessingPrompt").gameObject;
+			pack.processingUI = m.store.transform.FindChild("GoldProcessing").gameObject;
 		}
 		GameObject saves = Obj("Saves", m.store);
 		int[] counts = { 5, 999999 };

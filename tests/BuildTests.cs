@@ -3,7 +3,7 @@
 using UnityEngine;
 using Xunit;
 
-public class StoreTests : GameTest
+public class StatusStoreTests : GameTest
 {
 	[Fact]
 	public void FlushedValuesAreReadBackByAFreshProcessWithTheirDefaults()

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's Android bridge (AndroidJavaClass, AndroidJavaObject,
 // AndroidJNI, AndroidJNIHelper) and for the Java side behind it. The activity records each call.
 // Its in-app billing call ("callPurchase") answers as the billing plug-in would, by sending
-// OnIABPurchased("itemId|orderId|result") to the "Interface" object on the next frame, and it
+// OnIABPurchased("itemId|orderId|result") to the "Interface" object in the next frame, and it
 // answers unpaid ("0"): only a test's own call of PayNextPurchase makes the next answer paid.
 using System;
 using System.Collections.Generic;

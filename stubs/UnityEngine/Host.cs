@@ -79,7 +79,7 @@ namespace UnityEngine
 		/// <summary>Presses a key for the next frame.</summary>
 		public static void PressKey(KeyCode key) { keysDown.Add(key); }
 
-		/// <summary>Runs an action at the start of the next frame, as a plug-in's answer arrives.</summary>
+		/// <summary>Runs an action in the next frame, after its Update, as a plug-in's answer arrives.</summary>
 		public static void Post(Action action) { lock (posts) posts.Add(action); }
 
 		/// <summary>Drops every object, pending call and registration, and restarts the clock.</summary>
@@ -105,9 +105,6 @@ namespace UnityEngine
 			Time.deltaTime = dt * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Time.realtimeSinceStartup += dt;
-			Action[] now;
-			lock (posts) { now = posts.ToArray(); posts.Clear(); }
-			foreach (Action a in now) Guard(a);
 
 			Behaviour[] live;
 			do
@@ -130,6 +127,9 @@ namespace UnityEngine
 				invokes.Remove(p);
 				if (p.owner) Call(p.owner, p.method, null);
 			}
+			Action[] now;
+			lock (posts) { now = posts.ToArray(); posts.Clear(); }
+			foreach (Action a in now) Guard(a);
 			Each("LateUpdate");
 			Each("OnGUI");
 			keysDown.Clear();
