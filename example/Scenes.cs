@@ -316,4 +316,109 @@ public static class Scenes
 			pack.price = i == 0 ? 400 : 5000;
 		}
 	}
+
+	/// <summary>
+	/// A level prefab "Levels/LevelN": its start point and ground, and what else the level holds.
+	/// </summary>
+	public static GameObject RegisterLevel(int level, System.Action<GameObject> content = null)
+	{
+		GameObject root = null;
+		Host.Build(delegate
+		{
+			root = Obj("Level" + level, null);
+			Obj("StartPoint", root).transform.localPosition = new Vector3(0, 1, 0);
+			Obj("Ground", root, typeof(Collider)).tag = "Ground";
+			if (content != null) content(root);
+			Host.RegisterPrefab("Levels/Level" + level, root);
+		});
+		return root;
+	}
+
+	/// <summary>
+	/// The "GamePlay" scene: the camera, "Scene Manager" with the controls and the clock, and the
+	/// run's screens (pause, finish, fail, challenge over with the prize wheels, save and load).
+	/// </summary>
+	public static void GamePlay()
+	{
+		Obj("Main Camera", null, typeof(SmoothFollow), typeof(Blur)).GetComponent<Blur>().enabled = false;
+		GameObject sm = Obj("Scene Manager", null, typeof(GUIController), typeof(PlayTime), typeof(SceneManager));
+		GameObject ui = Obj("UI Root", null);
+		Obj("Anchor", ui);
+		GUIController gui = sm.GetComponent<GUIController>();
+		gui.tiltSensitivity = 0.2f;
+		gui.leftBtn = Obj("LeftBtn", ui);
+		gui.rightBtn = Obj("RightBtn", ui);
+		gui.timeInterface = sm;
+		PlayTime time = sm.GetComponent<PlayTime>();
+		time.timeLabel = Label("Time", ui);
+		time.pauseInterface = Obj("Pause", ui);
+		sm.GetComponent<SceneManager>().sceneLabel = Label("SceneLabel", ui);
+
+		gui.finishInterface = Obj("Finish", ui, typeof(Finished));
+		Finished finished = gui.finishInterface.GetComponent<Finished>();
+		finished.stars = new UISprite[3];
+		for (int i = 0; i < 3; i++) finished.stars[i] = Obj("Star" + (i + 1), gui.finishInterface, typeof(UISprite)).GetComponent<UISprite>();
+		finished.timeLabel = Label("Time", gui.finishInterface);
+		Button("SkipLevel", gui.finishInterface, typeof(SkipLevelBtn));
+		gui.finishInterface.SetActive(false);
+		gui.failedInterface = Obj("Failed", ui, typeof(Failed));
+		gui.failedInterface.GetComponent<Failed>().tipLabel = Label("Tip", gui.failedInterface);
+		gui.failedInterface.SetActive(false);
+
+		GameObject over = gui.challengeOverInterface = Obj("ChallengeOver", ui, typeof(ChallengeOver), typeof(AudioSource));
+		ChallengeOver co = over.GetComponent<ChallengeOver>();
+		GameObject window = Obj("Window", over);
+		co.highestScore = Label("Highest", window);
+		co.score = Label("Score", window);
+		co.WheelObjLow = Wheel("WheelLow", window);
+		co.WheelObjHigh = Wheel("WheelHigh", window);
+
+		UnlockBehaviour unlock = Obj("UnlockDialogue", ui, typeof(UnlockBehaviour)).GetComponent<UnlockBehaviour>();
+		unlock.buttonOk = Button("Ok", unlock.gameObject).GetComponent<UIButton>();
+		unlock.promptLabel = Label("Prompt", unlock.gameObject);
+		SaveBtnToggle save = Button("SaveBtn", ui, typeof(SaveBtnToggle)).GetComponent<SaveBtnToggle>();
+		save.saveBtn = save.GetComponent<UIButton>();
+		save.counter = Label("Counter", save.gameObject);
+		LoadBtnToggle load = Button("LoadBtn", ui, typeof(LoadBtnToggle)).GetComponent<LoadBtnToggle>();
+		load.LoadBtn = load.GetComponent<UIButton>();
+	}
+
+	/// <summary>
+	/// A prize wheel: items around a turning wheel, the arrow above its centre, and the spin
+	/// button; the "ChallangeBonusPrompt" shows what was won.
+	/// </summary>
+	static GameObject Wheel(string name, GameObject parent)
+	{
+		GameObject panel = Obj(name, parent);
+		GameObject wheel = Obj("Wheel", panel, typeof(WheelControl));
+		string[] items = { "Item1", "Item2", "Item3", "Item4" };
+		for (int i = 0; i < items.Length; i++)
+		{
+			GameObject item = Obj(items[i], wheel, typeof(Collider), typeof(WheelItem));
+			float angle = i * (float)System.Math.PI / 2f;
+			item.transform.localPosition = new Vector3((float)System.Math.Sin(angle) * 3f, (float)System.Math.Cos(angle) * 3f, 0f);
+			WheelItem w = item.GetComponent<WheelItem>();
+			w.quantityLabel = Label("Quantity", item);
+			w.dropRate = i + 1;
+			w.wheelItemType = (WheelItem.WheelItemType)(i % 3);
+			w.quantity = i == 0 ? 500 : i == 2 ? 10 : 1;
+			w.itemId = 5;
+		}
+		WheelArrowScript arrow = Obj("Arrow", panel, typeof(WheelArrowScript)).GetComponent<WheelArrowScript>();
+		arrow.transform.localPosition = new Vector3(0, 1f, 0);
+		WheelSpinButton spin = Button("Spin", panel, typeof(WheelSpinButton)).GetComponent<WheelSpinButton>();
+		spin.wheelCtrl = wheel.GetComponent<WheelControl>();
+		spin.wheelArrowScript = arrow;
+		spin.buttonLabel = Label("Label", spin.gameObject);
+		spin.goldCoinPrompt = Obj("GoldPrompt", panel);
+		spin.goldCoinAmountLabel = Label("Amount", spin.goldCoinPrompt);
+		spin.replayBtn = Obj("Replay", panel);
+		spin.menuBtn = Obj("Menu", panel);
+		ChallengeBonusPrompt prompt = Obj("ChallangeBonusPrompt", panel, typeof(ChallengeBonusPrompt)).GetComponent<ChallengeBonusPrompt>();
+		prompt.tip = Obj("Tip", prompt.gameObject);
+		prompt.msgLabel = Label("Message", prompt.tip);
+		prompt.icon = Obj("Icon", prompt.tip).transform;
+		panel.SetActive(false);
+		return panel;
+	}
 }

@@ -61,9 +61,9 @@ namespace UnityEngine
 			if (!isKinematic && dt > 0)
 			{
 				velocity += (force / mass + (useGravity ? Physics.gravity : Vector3.zero)) * dt;
-				velocity *= 1f / (1f + drag * dt);
+				velocity *= Math.Max(0f, 1f - drag * dt);
 				angularVelocity += PerInertia(torque) * dt;
-				angularVelocity *= 1f / (1f + angularDrag * dt);
+				angularVelocity *= Math.Max(0f, 1f - angularDrag * dt);
 				if (angularVelocity.magnitude > maxAngularVelocity)
 					angularVelocity = angularVelocity * (maxAngularVelocity / angularVelocity.magnitude);
 				RigidbodyConstraints c = constraints;
