@@ -381,6 +381,8 @@ public static class Scenes
 		save.counter = Label("Counter", save.gameObject);
 		LoadBtnToggle load = Button("LoadBtn", ui, typeof(LoadBtnToggle)).GetComponent<LoadBtnToggle>();
 		load.LoadBtn = load.GetComponent<UIButton>();
+		// The interface lies apart from the level, as its own camera shows it.
+		ui.transform.position = new Vector3(1000, 0, 0);
 	}
 
 	/// <summary>
