@@ -30,6 +30,7 @@ public class LevelRunTests : GameTest
 	[Fact]
 	public void TheRunStartsWithTheBikeTheCameraAndTheClockAndTheControlsDriveIt()
 	{
+		GameDataManger.IncMotoLv(1, 2);
 		Play(3);
 		Assert.Equal(LevelMode.NormalMode, SceneManager.levelMode);
 		Assert.Equal(1, SceneManager.playTimeCounter);
@@ -40,7 +41,7 @@ public class LevelRunTests : GameTest
 
 		sm.SendMessage("AccBtnOnPress");
 		Step(10);
-		Assert.Equal(-60f, controller.rearWheel.rigidbody.angularVelocity.x, 1);
+		Assert.Equal(-60.6f, controller.rearWheel.rigidbody.angularVelocity.x, 1);
 		Assert.True(Part("moto1Body/SmokeSystemL").GetComponent<ParticleSystem>().enableEmission);
 		Assert.True(bike.audio.isPlaying);
 		Assert.Contains(Host.logs, l => l.StartsWith("PlayOneShot"));
