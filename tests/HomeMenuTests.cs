@@ -119,7 +119,9 @@ public class HomeMenuTests : GameTest
 		Assert.False(levels.levels[3].transform.FindChild("Lock").GetComponent<UISprite>().enabled);
 		Assert.Equal(100, GameDataManger.GetCurrencyAmount());
 
+		SpawnQuestItem.SetSpawnCollected(5);
 		levels.SendMessage("LoadGameScene", levels.levels[2]);
+		SpawnQuestItem.SetSpawnCollected(5);
 		Step();
 		Assert.Equal(3, GameConfig.currentLevel);
 		Assert.Equal("GamePlay", Application.loadedLevelName);

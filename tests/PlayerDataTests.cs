@@ -222,7 +222,10 @@ public class PlayerDataTests : GameTest
 			challenge.BtnEnterLow = Label("Low", challenge.gameObject);
 			challenge.BtnEnterHigh = Label("High", challenge.gameObject);
 		});
+		DailyBonus bonus = null;
+		Host.Build(delegate { bonus = Scenes.DailyBonus(null); });
 		SettingUI settings = Settings();
+		Step();
 		Assert.Equal("setting_manipulation_screen_on", Sprite(settings, "Control/KeyControl"));
 		Assert.Equal("setting_language_english_on", Sprite(settings, "Language/English"));
 		Assert.Equal("Challenge 1", challenge.challengeTitle.text);
@@ -235,6 +238,7 @@ public class PlayerDataTests : GameTest
 		Assert.Equal(0f, AudioListener.volume);
 		Assert.Equal("挑战 1", challenge.challengeTitle.text);
 		Assert.Equal("在滚筒上骑行10圈。", challenge.challengeInfo.text);
+		Assert.Equal("第1天", bonus.dayItems[0].transform.FindChild("Label").GetComponent<UILabel>().text);
 
 		NewProcess();
 		Host.Reset();

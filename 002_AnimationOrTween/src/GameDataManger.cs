@@ -122,11 +122,13 @@ public class GameDataManger
 	//摩托车
 	public static bool GetMotoStatus(int id) { return PlayerGameStatusSys.GetBool("Moto" + id); }
 	public static void UnlockMoto(int id) { SetBool("Moto" + id, true); }
-	public static int GetUnLockMotoCount()
+	public static int GetUnLockMotoCount() { return CountOwned(GameConfig.motoCount, GetMotoStatus); }
+
+	private static int CountOwned(int count, Func<int, bool> owned)
 	{
-		int count = 0;
-		for (int i = 1; i <= GameConfig.motoCount; i++) if (GetMotoStatus(i)) count++;
-		return count;
+		int n = 0;
+		for (int i = 1; i <= count; i++) if (owned(i)) n++;
+		return n;
 	}
 	public static int GetMotoIndex() { return GetInt(GameKey.MotorIndex, 0); }
 	public static void SetMotoIndex(int index) { SetInt(GameKey.MotorIndex.ToString(), index); }
@@ -148,12 +150,7 @@ public class GameDataManger
 	//赛服 (the first outfit is worn from the start)
 	public static bool GetPersonStatus(int id) { return PlayerGameStatusSys.GetBool("Person" + id, id == 1); }
 	public static void UnlockPerson(int id) { SetBool("Person" + id, true); }
-	public static int GetUnLockPersonCount()
-	{
-		int count = 0;
-		for (int i = 1; i <= GameConfig.outfitCount; i++) if (GetPersonStatus(i)) count++;
-		return count;
-	}
+	public static int GetUnLockPersonCount() { return CountOwned(GameConfig.outfitCount, GetPersonStatus); }
 	public static int GetRiderOutfitIndex() { return GetInt(GameKey.RiderOutfitIndex, 0); }
 	public static void SetRiderOutfitIndex(int index) { SetInt(GameKey.RiderOutfitIndex.ToString(), index); }
 

@@ -15,8 +15,7 @@ namespace UnityEngine
 	public enum RigidbodyConstraints
 	{
 		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
-		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-		FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeRotation = 112
 	}
 
 	public class Rigidbody : Component
@@ -112,8 +111,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class MeshCollider : Collider { }
-
 	public class Collision
 	{
 		public Vector3 relativeVelocity;
@@ -142,11 +139,6 @@ namespace UnityEngine
 			if (ignore) ignored.Add(pair); else ignored.Remove(pair);
 		}
 
-		/// <summary>Whether the host should report contacts between these colliders.</summary>
-		public static bool GetIgnoreCollision(Collider a, Collider b)
-		{
-			return ignored.Contains(Tuple.Create(a, b)) || ignored.Contains(Tuple.Create(b, a));
-		}
 		public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return ignored.Contains(Tuple.Create(layer1, layer2)); }
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance)

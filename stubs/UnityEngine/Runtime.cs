@@ -14,9 +14,9 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { WindowsEditor, WindowsPlayer, OSXPlayer, LinuxPlayer, IPhonePlayer, Android, WP8Player }
-	public enum SystemLanguage { Chinese, English, German, French, Japanese, Unknown }
-	public enum KeyCode { None, Escape, Space, Return }
+	public enum RuntimePlatform { LinuxPlayer, Android }
+	public enum SystemLanguage { Chinese, English }
+	public enum KeyCode { None, Escape }
 
 	public static class Application
 	{
