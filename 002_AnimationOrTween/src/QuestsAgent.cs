@@ -65,30 +65,27 @@ public class QuestsAgent
 	private static List<DailyQuest> Quests()
 	{
 		string today = DateTime.Now.ToString("yyyyMMdd");
-		if (PlayerGameStatusSys.GetString(GameKey.QuestDate.ToString()) != today)
+		bool newDay = PlayerGameStatusSys.GetString(GameKey.QuestDate.ToString()) != today;
+		if (quests == null || newDay)
 		{
 			quests = new List<DailyQuest>();
 			for (int i = 1; i <= questCount; i++)
 			{
 				DailyQuest q = new DailyQuest();
 				q.questId = i;
+				quests.Add(q);
+			}
+		}
+		if (newDay)
+		{
+			foreach (DailyQuest q in quests)
+			{
 				q.questItem = (DailyQuest.enQuestItems)UnityEngine.Random.Range(1, 6);
 				q.goalQuantity = UnityEngine.Random.Range(3, 8);
 				q.bonusGold = q.goalQuantity * 100;
-				quests.Add(q);
 			}
 			PlayerGameStatusSys.SetString(GameKey.QuestDate.ToString(), today);
 			Save();
-		}
-		else if (quests == null)
-		{
-			quests = new List<DailyQuest>();
-			for (int i = 1; i <= questCount; i++)
-			{
-				DailyQuest q = new DailyQuest();
-				q.questId = i;
-				quests.Add(q);
-			}
 		}
 		foreach (DailyQuest q in quests)
 		{
