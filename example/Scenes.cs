@@ -167,6 +167,27 @@ public static class Scenes
 		return b;
 	}
 
+	/// <summary>The settings panel: the control, language and sound buttons.</summary>
+	public static SettingUI Settings(GameObject parent)
+	{
+		GameObject settings = Obj("Setting", parent, typeof(SettingUI));
+		foreach (string group in new[] { "Control/KeyControl/GravityControl", "Language/Chinese/English", "Sound/SoundButton" })
+		{
+			string[] names = group.Split('/');
+			GameObject g = Obj(names[0], settings);
+			for (int i = 1; i < names.Length; i++) Button(names[i], g);
+		}
+		return settings.GetComponent<SettingUI>();
+	}
+
+	/// <summary>The button's message in the scene: a click sends function(the button) to target.</summary>
+	static void Message(GameObject button, GameObject target, string function)
+	{
+		UIButtonMessage message = button.AddComponent<UIButtonMessage>();
+		message.target = target;
+		message.functionName = function;
+	}
+
 	/// <summary>
 	/// The home menu: tabs, chapters and their levels, the garage with upgrades, rider outfits, the
 	/// store (gold packs, saves for gold, the billing interface), the unlock dialogue and the
@@ -191,7 +212,10 @@ public static class Scenes
 			Obj("Background", t, typeof(Animation));
 			Obj("bg", t).SetActive(false);
 		}
+		Message(tabs.transform.FindChild("Deposit").gameObject, home, "OpenStore");
 
+		m.topInfo = Obj("TopInfo", home);
+		m.bottomInfo = Obj("BottomInfo", home);
 		GameObject trigger = Obj("SelectTrigger", home, typeof(StatusChangeTigger));
 		m.points = Obj("Points", home);
 		m.scenes = Obj("Scenes", Obj("ScrollScenes", home, typeof(UIScrollView)));
@@ -274,7 +298,7 @@ public static class Scenes
 
 		foreach (string panel in new[] { "Setting", "AchieveBg", "AchieveList", "QuestBg", "ChallengeBg", "QuestList", "Challenge", "Rank", "VideoAd", "PromoBtn", "Spree" })
 		{
-			GameObject p = Obj(panel, home);
+			GameObject p = panel == "Setting" ? Settings(home).gameObject : Obj(panel, home);
 			typeof(HomePageUIManager).GetField(panel == "Setting" ? "setting" : panel == "Challenge" ? "Challenge" : panel.Substring(0, 1).ToLower() + panel.Substring(1)).SetValue(m, p);
 		}
 		m.rateGame = Obj("RateGame", home, typeof(RateGame));
@@ -288,20 +312,8 @@ public static class Scenes
 		m.store = Obj("Store", home);
 		m.store.transform.localScale = Vector3.zero;
 		Obj("ProcessingPrompt", m.store).SetActive(false);
-		Obj("GoldProcessing", m.store).SetActive(false);
-		GameObject interfaceObj = m.interfaceObj = Obj("Interface", root, typeof(IABInterface), typeof(PurchaseRecordToHZ));
-		IABInterface iab = interfaceObj.GetComponent<IABInterface>();
-		iab.itemsRoot = Obj("GoldPacks", m.store).transform;
-		int[] packs = { 5000, 12000, 30000 };
-		for (int i = 0; i < packs.Length; i++)
-		{
-			PurchaseGold pack = Button("Pack", Obj("Item" + (i + 1), iab.itemsRoot.gameObject), typeof(PurchaseGold)).GetComponent<PurchaseGold>();
-			pack.amount = packs[i];
-			pack.itemId = "com.xmoto.gold" + packs[i];
-			pack.price = 6f * (i * 2 + 1);
-			pack.priceLabel = Label("Price", pack.gameObject);
-			pack.processingUI = m.store.transform.FindChild("GoldProcessing").gameObject;
-		}
+		Message(Button("Close", m.store), home, "CloseStore");
+		m.interfaceObj = Interface(root, m.store);
 		GameObject saves = Obj("Saves", m.store);
 		int[] counts = { 5, 999999 };
 		for (int i = 0; i < counts.Length; i++)
@@ -315,6 +327,29 @@ public static class Scenes
 			pack.saveCount = counts[i];
 			pack.price = i == 0 ? 400 : 5000;
 		}
+	}
+
+	/// <summary>
+	/// The billing "Interface" (IABInterface, PurchaseRecordToHZ) and its gold packs in the store.
+	/// </summary>
+	public static GameObject Interface(GameObject root, GameObject store)
+	{
+		GameObject processing = Obj("GoldProcessing", store);
+		processing.SetActive(false);
+		GameObject interfaceObj = Obj("Interface", root, typeof(IABInterface), typeof(PurchaseRecordToHZ));
+		IABInterface iab = interfaceObj.GetComponent<IABInterface>();
+		iab.itemsRoot = Obj("GoldPacks", store).transform;
+		int[] packs = { 5000, 12000, 30000 };
+		for (int i = 0; i < packs.Length; i++)
+		{
+			PurchaseGold pack = Button("Pack", Obj("Item" + (i + 1), iab.itemsRoot.gameObject), typeof(PurchaseGold)).GetComponent<PurchaseGold>();
+			pack.amount = packs[i];
+			pack.itemId = "com.xmoto.gold" + packs[i];
+			pack.price = 6f * (i * 2 + 1);
+			pack.priceLabel = Label("Price", pack.gameObject);
+			pack.processingUI = processing;
+		}
+		return interfaceObj;
 	}
 
 	/// <summary>
@@ -381,6 +416,9 @@ public static class Scenes
 		save.counter = Label("Counter", save.gameObject);
 		LoadBtnToggle load = Button("LoadBtn", ui, typeof(LoadBtnToggle)).GetComponent<LoadBtnToggle>();
 		load.LoadBtn = load.GetComponent<UIButton>();
+		GameObject store = Obj("Store", ui);
+		store.transform.localScale = Vector3.zero;
+		Interface(ui, store);
 		// The interface lies apart from the level, as its own camera shows it.
 		ui.transform.position = new Vector3(1000, 0, 0);
 	}

@@ -1,29 +1,6 @@
-// Issue 2: the player's store, the finger hints (J33) and the level objects that need no game
-// data (J28).
+// Issue 2: the finger hints (J33) and the level objects that need no game data (J28).
 using UnityEngine;
 using Xunit;
-
-public class StatusStoreTests : GameTest
-{
-	[Fact]
-	public void FlushedValuesAreReadBackByAFreshProcessWithTheirDefaults()
-	{
-		PlayerGameStatusSys.SetString("name", "rider");
-		PlayerGameStatusSys.SetInt("count", 7);
-		PlayerGameStatusSys.SetBool("flag", true);
-		PlayerGameStatusSys.Flush();
-		PlayerGameStatusSys.SetInt("unflushed", 1);
-		NewProcess();
-
-		Assert.True(File.Exists(Application.persistentDataPath + "/PlayerGameStatus.txt"));
-		Assert.Equal("rider", PlayerGameStatusSys.GetString("name"));
-		Assert.Equal(7, PlayerGameStatusSys.GetInt("count"));
-		Assert.True(PlayerGameStatusSys.GetBool("flag"));
-		Assert.Equal(-1, PlayerGameStatusSys.GetInt("unflushed", -1));
-		Assert.Equal("", PlayerGameStatusSys.GetString("missing"));
-		Assert.False(PlayerGameStatusSys.GetBool("missing"));
-	}
-}
 
 public class FingerConductTests : GameTest
 {

@@ -203,6 +203,7 @@ public class ChallengeTests : GameTest
 		Assert.Equal("No spins left", spin.buttonLabel.text);
 		Assert.True(Host.StepUntil(() => Host.logs.Count(l => l == "Stop") == 2, 8f));
 		Step(60);
+		Assert.Equal(1, prompt.icon.childCount);
 		WheelItem won = WheelArrowScript.chosenGo.GetComponent<WheelItem>();
 		int[] have = { GameDataManger.GetCurrencyAmount() - 50, GameDataManger.GetFixedSaveCnt() - 1, PlayerGameStatusSys.GetInt(GameKey.MotoBlueprint.ToString() + 5) };
 		Assert.Equal(won.quantity, have[(int)won.wheelItemType]);

@@ -69,6 +69,12 @@ public abstract class GameTest
 		Assert.Empty(Host.errors);
 	}
 
+	/// <summary>A paid purchase's record reaches the order server before the test goes on.</summary>
+	protected static void OrderRecorded()
+	{
+		Assert.True(Host.StepUntil(() => { lock (server.received) return server.received.Any(r => r.path == "/order"); }));
+	}
+
 	protected static GameObject Obj(string name, GameObject parent = null, params System.Type[] components)
 	{
 		return Scenes.Obj(name, parent, components);

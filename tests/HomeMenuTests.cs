@@ -33,9 +33,15 @@ public class HomeMenuTests : GameTest
 		Assert.Equal(SceneMode.MotoConfig, GameConfig.currentMode);
 		Assert.True(Find("Tabs/Motor/bg").activeSelf);
 		Assert.False(Find("Tabs/Play/bg").activeSelf);
-		GameConfig.currentMode = SceneMode.Store;
+		Find("Tabs/Deposit").SendMessage("OnClick");
+		Step(10);
+		Assert.Equal(Vector3.one, Find("Store").transform.localScale);
 		Find("Tabs/Play").SendMessage("OnClick");
 		Assert.Equal(SceneMode.Store, GameConfig.currentMode);
+		Find("Store/Close").SendMessage("OnClick");
+		Step(10);
+		Assert.Equal(Vector3.zero, Find("Store").transform.localScale);
+		Assert.Equal(SceneMode.MotoConfig, GameConfig.currentMode);
 
 		home.SendMessage("UIUnActive", Find("Tabs/Motor"));
 		Step(30);
@@ -44,9 +50,14 @@ public class HomeMenuTests : GameTest
 		Assert.Equal(Vector3.zero, Find("Setting").transform.localScale);
 		Assert.Equal(new Vector3(180f, 138f, 0f), Hand().transform.localPosition);
 
+		home.SendMessage("UIUnActive", Find("Tabs/Staticts"));
+		Step(30);
+		Assert.Equal(Vector3.one, Find("AchieveList").transform.localScale);
+
 		home.SendMessage("UIUnActive", Find("Tabs/Setting"));
 		Step(30);
 		Assert.Equal(Vector3.one, Find("Setting").transform.localScale);
+		Assert.Equal(Vector3.zero, Find("AchieveList").transform.localScale);
 		Assert.Equal(new Vector3(0, -700, 0), Find("ScrollMotos/Motos").transform.localPosition);
 		Assert.Equal(new Vector3(78.92f, 39.11f, 0f), Hand().transform.localPosition);
 
@@ -70,7 +81,7 @@ public class HomeMenuTests : GameTest
 		Assert.False(scene2.transform.FindChild("Lock").gameObject.activeSelf);
 		Assert.True(scene3.transform.FindChild("Lock").gameObject.activeSelf);
 		Assert.Equal("12 more stars to unlock", scene3.transform.FindChild("Requirement/LabelStar").GetComponent<UILabel>().text);
-		Assert.Equal("or unlock for 1500 gold", scene3.transform.FindChild("Requirement/LabelCoins").GetComponent<UILabel>().text);
+		Assert.Equal("or unlock for 1925 gold", scene3.transform.FindChild("Requirement/LabelCoins").GetComponent<UILabel>().text);
 
 		Find("SelectTrigger").SendMessage("OnTriggerEnter", scene3.collider);
 		Assert.Equal(3, GameConfig.currentScene);
@@ -97,7 +108,7 @@ public class HomeMenuTests : GameTest
 		PlayerGameStatusSys.SetString("Scene1", "4#2#1#0#0#0#0#0");
 		Menu();
 		LevelsUI levels = Find("Details/Panel/Anchor/Levels").GetComponent<LevelsUI>();
-		levels.InitLevelData();
+		home.SendMessage("UIActive", Find("ScrollScenes/Scenes/Scene1"));
 		string Star(int level, int star) { return levels.levels[level].transform.FindChild("Star" + star).GetComponent<UISprite>().spriteName; }
 		Assert.Equal("Construction Site", levels.sceneName.text);
 		Assert.Equal("common_star_1", Star(0, 3));

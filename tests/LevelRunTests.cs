@@ -139,20 +139,35 @@ public class LevelRunTests : GameTest
 	}
 
 	[Fact]
-	public void ASlowFinishLeavesTheNextLevelLockedForTheSkipButtonToBuy()
+	public void ASlowFinishLeavesTheRankAndTheNextLevelForTheSkipButtonToBuyWithGoldFromBilling()
 	{
-		GameDataManger.IncreaseCurrencyAmount(300);
+		GameDataManger.IncreaseCurrencyAmount(100);
+		GameDataManger.SetPlayRanking(1300);
+		GameDataManger.SetNetWorkDateTime(System.DateTime.Now.ToString());
 		Scenes.RegisterLevel(4);
 		Play(3);
 		PlayTime.ts = System.TimeSpan.FromSeconds(70);
 		sm.SendMessage("Finish");
 		Step();
 		Assert.Equal(1, GameDataManger.GetLevelStarNum(3));
+		Assert.Equal(1300, GameDataManger.GetPlayRanking());
 		Assert.Equal(Vector3.one, Ui("Finish/SkipLevel").transform.localScale);
+
 		Ui("Finish/SkipLevel").SendMessage("OnClick");
-		Assert.Equal(100, GameDataManger.GetCurrencyAmount());
+		Assert.Equal(new object[] { "callPurchase", "com.xmoto.gold5000" }, AndroidJavaObject.calls.Last());
+		Step();
+		Assert.False(PurchaseGold.processing);
+		Assert.Equal(0, GameDataManger.GetLevelStarNum(4));
+
+		SpawnQuestItem.SetSpawnCollected(5);
+		AndroidJavaObject.PayNextPurchase();
+		Ui("Finish/SkipLevel").SendMessage("OnClick");
+		Step();
+		Assert.Equal(100 + 5000 - 200, GameDataManger.GetCurrencyAmount());
 		Assert.Equal(1, GameDataManger.GetLevelStarNum(4));
 		Assert.Equal(4, GameConfig.currentLevel);
+		OrderRecorded();
+		SpawnQuestItem.SetSpawnCollected(5);
 		Step();
 		Assert.Equal(LevelMode.NormalMode, SceneManager.levelMode);
 	}

@@ -74,6 +74,7 @@ public class LibraryTests : IDisposable
 	public void StorageSavesEntriesThatANewInstanceReadsBackWithTheirTypes()
 	{
 		StorageUtility store = new StorageUtility("Scores");
+		store.Set<string>("none", null);
 		store.Set("best", 42);
 		store.Set("name", "rider");
 		store.Set("done", true);

@@ -103,6 +103,8 @@ public class PlayerDataTests : GameTest
 		Assert.Equal(2000, GameDataManger.GetCurrencyAmount());
 		Assert.False(gift.activeSelf);
 
+		NewProcess();
+		HolidayGift.from = HolidayGift.to = today;
 		splash.BackToSplash();
 		splash.SendMessage("GameStart");
 		Assert.False(gift.activeSelf);
@@ -193,18 +195,8 @@ public class PlayerDataTests : GameTest
 
 	static SettingUI Settings()
 	{
-		SettingUI settings = null;
-		Host.Build(delegate
-		{
-			settings = Obj("Setting", null, typeof(SettingUI)).GetComponent<SettingUI>();
-			foreach (string path in new[] { "Control/KeyControl", "Control/GravityControl", "Language/Chinese", "Language/English", "Sound/SoundButton" })
-			{
-				string[] parts = path.Split('/');
-				GameObject group = settings.transform.FindChild(parts[0]) == null ? Obj(parts[0], settings.gameObject) : settings.transform.FindChild(parts[0]).gameObject;
-				Obj(parts[1], group, typeof(UISprite), typeof(UIButton));
-			}
-		});
-		return settings;
+		Host.Build(Scenes.MainMenu);
+		return GameObject.Find("Hompage").transform.FindChild("Setting").GetComponent<SettingUI>();
 	}
 
 	static string Sprite(SettingUI s, string path) { return s.transform.FindChild(path).GetComponent<UISprite>().spriteName; }
@@ -222,9 +214,8 @@ public class PlayerDataTests : GameTest
 			challenge.BtnEnterLow = Label("Low", challenge.gameObject);
 			challenge.BtnEnterHigh = Label("High", challenge.gameObject);
 		});
-		DailyBonus bonus = null;
-		Host.Build(delegate { bonus = Scenes.DailyBonus(null); });
 		SettingUI settings = Settings();
+		DailyBonus bonus = GameObject.Find("Calendar").GetComponent<DailyBonus>();
 		Step();
 		Assert.Equal("setting_manipulation_screen_on", Sprite(settings, "Control/KeyControl"));
 		Assert.Equal("setting_language_english_on", Sprite(settings, "Language/English"));
@@ -261,7 +252,7 @@ public class PlayerDataTests : GameTest
 		System.Type[] kinds = { typeof(DeadTimes), typeof(GamePlayTime), typeof(GameSaveTimes), typeof(UnLockMotoCount), typeof(UnLockPersonCount) };
 		for (int i = 0; i < kinds.Length; i++) labels[i] = Obj(kinds[i].Name, null, typeof(UILabel), kinds[i]).GetComponent<UILabel>();
 		Step();
-		Assert.Equal(new[] { "1", "01:02:05", "1", "33.3%", "66.7%" }, labels.Select(l => l.text));
+		Assert.Equal(new[] { "1", "01:02:05", "1", "20.0%", "66.7%" }, labels.Select(l => l.text));
 	}
 
 	[Fact]

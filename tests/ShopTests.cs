@@ -36,6 +36,7 @@ public class ShopTests : GameTest
 		Step();
 		Assert.Equal(1, unlocked);
 		Assert.Equal(100 + 12000 - 5200, GameDataManger.GetCurrencyAmount());
+		OrderRecorded();
 	}
 
 	[Fact]
@@ -65,7 +66,7 @@ public class ShopTests : GameTest
 		Assert.Equal("5000 gold coins", order.form["name"]);
 		Assert.StartsWith("GPA.", order.form["orderId"]);
 		Assert.Equal((6f / 6f - 0.01f).ToString(), order.form["price"]);
-		Assert.Contains("Record order Success. success", Host.logs);
+		Assert.Contains("Record order Success. ", Host.logs);
 	}
 
 	[Fact]
@@ -92,6 +93,7 @@ public class ShopTests : GameTest
 		Assert.True(PlayerGameStatusSys.GetBool("PB2"));
 		Assert.False(bundle);
 		Assert.Equal("promo_bundle_03", promo.GetComponent<UISprite>().spriteName);
+		OrderRecorded();
 
 		GameDataManger.SetLanguageStatus("Chinese");
 		promo.SendMessage("OnClick");
@@ -130,12 +132,19 @@ public class ShopTests : GameTest
 		Menu();
 		SplashUI splash = GameObject.Find("Splash").GetComponent<SplashUI>();
 		AndroidJavaObject.PayNextPurchase();
-		splash.BuyRemoveAds();
-		splash.BuyRemoveAds();
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try
+		{
+			splash.BuyRemoveAds();
+			splash.BuyRemoveAds();
+			Assert.Contains(Host.logs, l => l.StartsWith("TalkingData ChargeRequest") && l.Contains("Remove Banner 11,94"));
+		}
+		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
 		Assert.Single(AndroidJavaObject.calls);
-		Assert.Contains(Host.logs, l => l.StartsWith("TalkingData ChargeRequest") && l.Contains("Remove Banner 11.94"));
 		Step();
 		Assert.False(SplashUI.processing);
+		OrderRecorded();
 		Assert.Equal(1, GameDataManger.GetRemoveAd());
 		Assert.False(splash.transform.FindChild("RemoveAds").gameObject.activeSelf);
 	}

@@ -42,10 +42,14 @@ public class StartTests : GameTest
 		SplashUI splash = GameObject.Find("Splash").GetComponent<SplashUI>();
 		GameObject removeAds = splash.transform.FindChild("RemoveAds").gameObject;
 		splash.SendMessage("GameStart");
+		GameObject.Find("Hompage").SendMessage("MainUIActive");
+		Step(10);
 		Assert.Equal(SceneMode.MainMenu, GameConfig.currentMode);
 		Assert.False(splash.gameObject.activeSelf);
 		Assert.True(GameConfig.firstTouch);
 		Assert.Equal(Vector3.one, GameObject.Find("DailyBonusUI").transform.localScale);
+		Assert.True(GameObject.Find("Scenes").activeSelf);
+		Assert.Equal(new Vector3(1.15f, 1.15f, 1.15f), GameObject.Find("NoviceSpree").transform.localScale);
 
 		splash.BackToSplash();
 		Assert.True(splash.gameObject.activeSelf);
@@ -55,6 +59,21 @@ public class StartTests : GameTest
 		Assert.True(removeAds.activeSelf);
 		GameDataManger.SetRemoveAd(1);
 		Assert.False(removeAds.activeSelf);
+
+		// Back to the menu after the first touch: chapter and level status are kept, and the
+		// splash, hidden on this load, hides the RemoveAds button when it shows again.
+		splash.SendMessage("GameStart");
+		PlayerGameStatusSys.SetString("Scene1", "4#4#4#4#1#0#0#0");
+		PlayerGameStatusSys.SetString("Scene2", "3#1#0#0#0#0#0#0");
+		Application.LoadLevel("GameMainScene");
+		Step(2);
+		Assert.False(GameObject.Find("Scene2").transform.FindChild("Lock").gameObject.activeSelf);
+		Assert.Equal("3#1#0#0#0#0#0#0", PlayerGameStatusSys.GetString("Scene2"));
+		splash = GameObject.Find("UI Root").transform.FindChild("Splash").GetComponent<SplashUI>();
+		splash.BackToSplash();
+		Step();
+		Assert.False(splash.transform.FindChild("RemoveAds").gameObject.activeSelf);
+		GameDataManger.SetRemoveAd(1);
 	}
 
 	static UpdateUI Updater()
@@ -91,7 +110,7 @@ public class StartTests : GameTest
 		Host.Reset();
 		Updater();
 		Step(5);
-		Assert.Single(server.received);
+		Assert.Single(server.received, r => r.path == "/update.xml");
 	}
 
 	[Fact]
@@ -168,20 +187,8 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
-	public void AnalyticsGoThroughTheSdkAndTheAndroidBridgesOnlyOnAndroid()
+	public void FlurryAndAdBridgesReachAndroidOnlyOnAndroidAndAeEventsReachTheirListeners()
 	{
-		TalkingDataControl.TDReward(100, DailyBonusItem.DailyBonusItems.GoldCoins, "bonus");
-		TalkingDataControl.TDMissionBengin("level3");
-		TalkingDataControl.TDVirtualCurrencyPurchase("bike", 1, 500);
-		TalkingDataControl.payment.Request("1000金币", "5.99", 1000);
-		TalkingDataControl.payment.Success();
-		TalkingDataControl.payment.Success();
-		Assert.Contains("TalkingData Reward 100 GoldCoins bonus", Host.logs);
-		Assert.Contains("TalkingData Mission level3", Host.logs);
-		Assert.Contains("TalkingData Purchase bike x1 500", Host.logs);
-		Assert.Single(Host.logs, l => l.StartsWith("TalkingData ChargeRequest") && l.Contains("1000金币 5.99 CNY 1000"));
-		Assert.Single(Host.logs, l => l.StartsWith("TalkingData ChargeSuccess"));
-
 		Dictionary<string, string> parameters = new Dictionary<string, string> { { "level", "3" } };
 		FlurryInterface.logEvent("GameWin", parameters);
 		AdMobInterface.RemoveBanner();

@@ -44,8 +44,8 @@ namespace MelraRel.Utilities
         }
 
         /// <summary>
-        /// Calls back true at once once a lookup has succeeded; otherwise fetches the lookup rule
-        /// and then queries the configured server.
+        /// Calls back true at once once a lookup has succeeded; otherwise reads the lookup rule
+        /// back from the device store and then queries the configured server.
         /// </summary>
         public static void GeoLocation(Action<bool> completed)
         {
@@ -148,8 +148,8 @@ namespace MelraRel.Utilities
                 {
                     if (success)
                     {
-                        // Retries with the refreshed rule; if the rule is still unusable this
-                        // recurses through the refresh branch again.
+                        // Retries with the rule read back, which is usable, so the retry goes
+                        // to the download; an unusable rule calls back false instead.
                         GeoLocation(completed);
                     }
                     else

@@ -156,9 +156,10 @@ namespace MelraRel.Utilities
         }
 
         /// <summary>
-        /// Sends one request and calls back from a pool thread with the response body, or with
-        /// the error. GET, and any request that carries a body, takes the parameters in the query;
-        /// other methods send them as a form body.
+        /// Sends one request and calls back with the response body, or with the error: from a pool
+        /// thread once the request is sent, on the caller's thread when it fails before that. GET,
+        /// and any request that carries a body, takes the parameters in the query; other methods
+        /// send them as a form body.
         /// </summary>
         private static async void Send(Uri uri, string method, string parameters, byte[] body, Action<Exception, byte[]> done)
         {

@@ -179,7 +179,7 @@ namespace MelraRel.Utilities
                 Directory.CreateDirectory(Folder);
                 File.WriteAllText(file, value.GetType().AssemblyQualifiedName + "\n" + JsonSerializer.Serialize(value, value.GetType()));
             }
-            else
+            else if (Directory.Exists(Folder))
             {
                 File.Delete(file);
             }

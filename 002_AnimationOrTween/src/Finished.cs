@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The finish screen: scores the run by its time (GameConfig.starTimes), keeps the level's best
-/// status, opens the next level when a star was earned, and raises the ranking.
+/// status, opens the next level and raises the ranking when a star was earned.
 /// </summary>
 [RequireComponent(typeof(Ranking))]
 public class Finished : MonoBehaviour
@@ -39,7 +39,10 @@ public class Finished : MonoBehaviour
 		{
 			GameDataManger.UnlockLevel(GameConfig.currentLevel + 1);
 		}
-		GetComponent<Ranking>().CheckUpRankingForStar(status);
+		if (status > 1)
+		{
+			GetComponent<Ranking>().CheckUpRankingForStar(status);
+		}
 		GameDataManger.IncreaseRanking();
 
 		for (int i = 0; i < stars.Length; i++)

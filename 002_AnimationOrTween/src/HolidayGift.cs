@@ -21,8 +21,8 @@ public class HolidayGift : MonoBehaviour {
 	public void GetGift()
 	{
 		GameDataManger.IncreaseCurrencyAmount (gold);
-		// The claim flag is set without a Flush here.
 		PlayerGameStatusSys.SetBool(GameKey.HolidayGift.ToString() + "_Christmas", true);
+		PlayerGameStatusSys.Flush();
 		this.gameObject.SetActive (false);
 	}
 }

@@ -35,6 +35,7 @@ public class HomePageUIManager : MonoBehaviour {
     public GameObject videoAd;
     private static Dictionary<string, int> bs;
 
+    private SceneMode modeBeforeStore;
     private bool setMotorSlide = true;
     private bool setRiderOutfitSlide = true;
 
@@ -121,6 +122,7 @@ public class HomePageUIManager : MonoBehaviour {
 	        {
                 detailsBG.SetActive(true);
                 Levels.SetActive(true);
+                Levels.GetComponent<LevelsUI>().InitLevelData();
 	            detailsBG.GetComponent<UISprite>().spriteName = "event_map_" + GameConfig.currentScene.ToString();
                 TweenRotation.Begin(detailsBG, 0.75f, Quaternion.Euler(0, 268.32f, 0));
                 TweenColor.Begin(detailsBG, 0.75f, Color.grey);
@@ -195,7 +197,7 @@ public class HomePageUIManager : MonoBehaviour {
                     ConductSet();
 	                UIStatusChange(false, false, true, false, false, false, false);
 	                break;
-	            case "Statistics":
+	            case "Staticts":
                     ConductSet();
 	                UIStatusChange(false, false, false, true, false, false, false);
 	                break;
@@ -373,11 +375,13 @@ public class HomePageUIManager : MonoBehaviour {
 
     void OpenStore()
     {
+        if (GameConfig.currentMode != SceneMode.Store) modeBeforeStore = GameConfig.currentMode;
         TweenScale.Begin(store, 0.1f, Vector3.one);
     }
 
     void CloseStore()
     {
+        GameConfig.currentMode = modeBeforeStore;
         TweenScale.Begin(store, 0.1f, Vector3.zero);
     }
 

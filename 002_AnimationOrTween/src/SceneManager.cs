@@ -140,6 +140,7 @@ public class SceneManager : MonoBehaviour
 	{
 		GameConfig.currentLevel++;
 		GameConfig.currentScene = (GameConfig.currentLevel - 1) / 8 + 1;
+		SpawnQuestItem.ResetSpawnCollected();
 		Application.LoadLevel("GamePlay");
 	}
 

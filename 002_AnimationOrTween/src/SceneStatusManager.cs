@@ -66,8 +66,8 @@ public class SceneStatusManager : MonoBehaviour
 		} else {
 			//		金币解锁     现有星星/所需要星星 == 现有金币/所需要金币   (解锁场景价格/unlockRequiredStarsCount)*totalStarCnt
 			price = (float)unlockPrice / (float)unlockRequiredStarsCount * totalStarCnt;
-			actualUnlockPrice = unlockPrice;
 			price2 = (int)(price) + 1175;
+			actualUnlockPrice = price2;
 			//物品不解锁 场景物品解锁条件
 			if (unlockRequirement != null) {
 				UILabel labelStar = unlockRequirement.transform.FindChild ("LabelStar").GetComponent<UILabel> (); 
@@ -75,7 +75,6 @@ public class SceneStatusManager : MonoBehaviour
 				
 				//设置 场景七  什么条件解锁文本
 				unlockRequirement.transform.FindChild ("LabelStar").GetComponent<UILabel> ().text = string.Format (Localization.Get ("SceneUnlockStarPromt"), -starCnt); 
-				// The label shows the full unlockPrice, not the computed price.
 				unlockRequirement.transform.FindChild ("LabelCoins").GetComponent<UILabel> ().text = string.Format (Localization.Get ("SceneUnlockCoinsPromt"), actualUnlockPrice); 
 			}
 		}

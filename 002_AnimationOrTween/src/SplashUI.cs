@@ -18,10 +18,10 @@ public class SplashUI : MonoBehaviour
     public GameObject processingUI;
     void Awake()
     {
+        prompt = gameObject.transform.FindChild("PromptLabel").GetComponent<UILabel>();
+        color = gameObject.transform.FindChild("PromptLabel").GetComponent<TweenColor>();
         if (GameConfig.gameFirstLoad)
         {
-            prompt = gameObject.transform.FindChild("PromptLabel").GetComponent<UILabel>();
-            color = gameObject.transform.FindChild("PromptLabel").GetComponent<TweenColor>();
             color.enabled = false;
         }
         else
@@ -56,6 +56,11 @@ public class SplashUI : MonoBehaviour
         {
             processingUI.SetActive(false);
         }
+    }
+
+    void OnDestroy()
+    {
+        GameDataManger.HideEventArgs -= SplashUI_HideEventArgs;
     }
 
     void SplashUI_HideEventArgs(object sender, System.EventArgs e)

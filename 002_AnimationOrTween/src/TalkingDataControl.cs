@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using System.Globalization;
 using TalkingData;
 
 /// <summary>
@@ -76,7 +75,7 @@ public class TalkingDataControl
 		public static void Request(string name, string price, int amount)
 		{
 			orderId = Guid.NewGuid().ToString();
-			TDGAVirtualCurrency.OnChargeRequest(orderId, name, double.Parse(price, CultureInfo.InvariantCulture), "CNY", amount, FlurryInterface.channelID);
+			TDGAVirtualCurrency.OnChargeRequest(orderId, name, double.Parse(price), "CNY", amount, FlurryInterface.channelID);
 		}
 
 		public static void Success()

@@ -38,6 +38,7 @@ public class TipMessage : MonoBehaviour
     {
         waitTime = Time.realtimeSinceStartup;
         msgLabel.text = Localization.Get(msgKey);
+        if (iconGo != null) Destroy(iconGo);
         iconGo = Instantiate(go) as GameObject;
         iconGo.transform.parent = icon;
         iconGo.transform.localPosition = Vector3.zero;

@@ -1,8 +1,8 @@
 // Stand-in for the NGUI interface kit: the widgets keep their text, sprite, colour and size (nothing
 // is drawn); UIButton's sprites and enabled state; UIEventListener turns an OnClick message into
 // its onClick delegate; the tweens move their value from "from" to "to" over their duration;
-// Localization reads the game's Resources/Localization.txt and tells every object of a language
-// change with OnLocalize.
+// UIButtonMessage sends its function to its target on a click; Localization reads the game's
+// Resources/Localization.txt and tells every object of a language change with OnLocalize.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -79,6 +79,15 @@ public class UIEventListener : MonoBehaviour
 	{
 		return go.GetComponent<UIEventListener>() ?? go.AddComponent<UIEventListener>();
 	}
+}
+
+/// <summary>A button's message in the scene: on a click, sends functionName(the button) to target.</summary>
+public class UIButtonMessage : MonoBehaviour
+{
+	public GameObject target;
+	public string functionName;
+
+	void OnClick() { target.SendMessage(functionName, gameObject); }
 }
 
 public class UIGrid : MonoBehaviour
@@ -262,6 +271,7 @@ public static class Localization
 		get { return current; }
 		set
 		{
+			if (current == value) return;
 			current = value;
 			foreach (GameObject g in Host.Live().Where(g => g.transform.parent == null).ToArray()) g.BroadcastMessage("OnLocalize");
 		}

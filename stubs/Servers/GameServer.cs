@@ -1,7 +1,7 @@
 // Stand-in for the game's servers (the update XML, the promotion pictures, the order records)
 // and for any HTTP peer in tests: an HTTP listener on 127.0.0.1 at a free port. It answers a GET
 // of a path it holds with that content, records every request with its query, body and posted
-// form, and answers other requests with "success".
+// form, and answers other GETs with an empty 404 and other requests with an empty 200.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -61,7 +61,7 @@ public sealed class GameServer : IDisposable
 		byte[] content;
 		if (!files.TryGetValue(r.path, out content))
 		{
-			content = Encoding.UTF8.GetBytes("success");
+			content = new byte[0];
 			if (r.method == "GET") context.Response.StatusCode = 404;
 		}
 		context.Response.OutputStream.Write(content, 0, content.Length);
