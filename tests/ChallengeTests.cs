@@ -126,6 +126,13 @@ public class ChallengeTests : GameTest
 		GameObject.Find("MoveTrigger").SendMessage("OnTriggerEnter", player);
 		Assert.Equal(-168.46f, GameObject.Find("Slice").transform.position.z, 2);
 		Assert.False(GameObject.Find("MoveTrigger").collider.enabled);
+		TweenPosition tween = GameObject.Find("Board").GetComponent<TweenPosition>();
+		Host.RegisterPrefab("QuestItems/CM_Goldcoin", Obj("CM_Goldcoin"));
+		for (int i = 0; i < 10; i++)
+		{
+			tween.GetComponent<C2SetBoardMove>().SetBoardsMove();
+			Assert.True(tween.from.y == tween.to.y || tween.from.z == tween.to.z);
+		}
 		GameObject.Find("Road").SendMessage("OnTriggerEnter", player);
 		Assert.True(Ui("Failed").activeSelf);
 		Assert.False(C2Distance.measureFlag);
@@ -208,5 +215,9 @@ public class ChallengeTests : GameTest
 		int[] have = { GameDataManger.GetCurrencyAmount() - 50, GameDataManger.GetFixedSaveCnt() - 1, PlayerGameStatusSys.GetInt(GameKey.MotoBlueprint.ToString() + 5) };
 		Assert.Equal(won.quantity, have[(int)won.wheelItemType]);
 		Assert.False(spin.collider.enabled);
+
+		WheelControl empty = Obj("EmptyWheel", null, typeof(Rigidbody), typeof(WheelControl)).GetComponent<WheelControl>();
+		Step();
+		Assert.True(System.Threading.Tasks.Task.Run(() => Assert.Null(empty.GenerateGambleResult())).Wait(2000));
 	}
 }

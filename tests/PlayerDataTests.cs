@@ -173,6 +173,10 @@ public class PlayerDataTests : GameTest
 		Assert.True(tip.tip.activeSelf);
 		Step(15);
 		Assert.False(tip.tip.activeSelf);
+		tip.enabled = false;
+		tip.enabled = true;
+		GameDataManger.ShowTipMessageShow(TipMsgType.Buy);
+		Assert.True(tip.tip.activeSelf);
 
 		PromptUI prompt = Obj("Prompt", null, typeof(PromptUI)).GetComponent<PromptUI>();
 		prompt.label = Label("Label", prompt.gameObject);

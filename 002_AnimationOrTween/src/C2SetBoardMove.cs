@@ -91,6 +91,7 @@ public class C2SetBoardMove : MonoBehaviour
 		
 		// The board ping-pongs on z from +4.1 to -3.3 around its start position, each leg lasting
 		// time seconds.
+		tp.from = tp.to = defaultPos;
 		tp.from.z =  defaultPos.z + 4.1f;
 		tp.to.z = defaultPos.z - 3.3f;
 		tp.duration =  time;
@@ -108,6 +109,7 @@ public class C2SetBoardMove : MonoBehaviour
 		//setup tweenposition
 		TweenPosition tp = gameObject.GetComponent<TweenPosition>();
 		
+		tp.from = tp.to = defaultPos;
 		tp.from.y = defaultPos.y + 1.1f;
 		tp.to.y = defaultPos.y - 1.1f;
 		tp.duration =  time;

@@ -14,7 +14,7 @@ public class ChallengeUI : MonoBehaviour {
 	void Awake()
 	{
 		// The handler is cached in a field so the same delegate instance can be removed again in
-		// OnDisable.
+		// OnDestroy.
 		changeLanguage = Init;
 		GameDataManger.ChangeLanguage += changeLanguage;
 	}
@@ -24,7 +24,7 @@ public class ChallengeUI : MonoBehaviour {
 		Init();
 	}
 
-	void OnDisable()
+	void OnDestroy()
 	{
 		GameDataManger.ChangeLanguage -= changeLanguage;
 	}

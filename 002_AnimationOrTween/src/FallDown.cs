@@ -24,7 +24,7 @@ public class FallDown : MonoBehaviour {
 
         // Hits on a moto's child collider are passed to its parent unless collisions are being
         // ignored.
-        if (collision.collider.transform.parent.name.Contains("moto") && !BodyCollision.ignoreCollision)
+        if (collision.collider.transform.parent != null && collision.collider.transform.parent.name.Contains("moto") && !BodyCollision.ignoreCollision)
             collision.collider.transform.parent.SendMessage("OnBodyCollision", collision);
     }
 

@@ -402,11 +402,12 @@ public class HomePageUIManager : MonoBehaviour {
     public void ClickChallenge()
     {
         // A throwaway object named "Challenge" stands in for the menu button UIUnActive expects.
-        // It is left in the scene afterwards.
+        // It is destroyed afterwards.
         GameObject _gameObj = new GameObject();
         _gameObj.name = "Challenge";
 
         GameConfig.currentMode = SceneMode.Challenge;
         UIUnActive(_gameObj);
+        Destroy(_gameObj);
     }
 }

@@ -7,7 +7,7 @@ public class RankingLabelUI : MonoBehaviour
 	void Start ()
 	{
 		rce = new GameDataManger.RankingChangeEventHandler (SetRankingLabel);
-		// The handler is kept in a field so OnDisable removes the same delegate.
+		// The handler is kept in a field so OnDestroy removes the same delegate.
 		GameDataManger.RankingChangeEvent += rce;
 		Debug.Log (GameConfig.isNetWork);
 		// Called after subscribing so this label receives the change event.
@@ -31,7 +31,7 @@ public class RankingLabelUI : MonoBehaviour
 	
 	private GameDataManger.RankingChangeEventHandler rce;
 	
-	void OnDisable ()
+	void OnDestroy ()
 	{
 		GameDataManger.RankingChangeEvent -= rce;
 	}

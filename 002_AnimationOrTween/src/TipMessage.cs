@@ -55,7 +55,7 @@ public class TipMessage : MonoBehaviour
         GameDataManger.TipMessageEvent += tipEvent;
     }
 
-    void OnDisable()
+    void OnDestroy()
     {
         GameDataManger.TipMessageEvent -= tipEvent;
     }

@@ -10,7 +10,7 @@ public class Tips : MonoBehaviour
         do
         {
             tipIndex = Random.Range(0, tipsNum);
-        } while (tipIndex == previousTip);
+        } while (tipIndex == previousTip && tipsNum > 1);
         previousTip = tipIndex;
 
         return Localization.Get("FailedTip" + tipIndex);

@@ -70,7 +70,7 @@ public class WheelControl : MonoBehaviour
 		// drawn again.
 		do{
 			rand = UnityEngine.Random.Range(0.0f, maxRandomNum);
-		}while(rand == maxRandomNum);
+		}while(rand == maxRandomNum && maxRandomNum > 0);
 		
 		foreach(Range range in wheelItemList)
 		{
