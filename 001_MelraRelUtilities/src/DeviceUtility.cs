@@ -20,10 +20,10 @@ namespace MelraRel.Utilities
         public static string AppVersion { get { return appVersion; } }
         public static string AppTitle { get { return appTitle; } }
         public static string DeviceId { get { return deviceId; } }
-        public static string DeviceName { get { string.IsNullOrEmpty(deviceName); return deviceName; } }
+        public static string DeviceName { get { return deviceName; } }
         public static string DeviceManufacturer { get { return deviceManufacturer; } }
         public static string DeviceFirmwareVersion { get { return deviceFirmwareVersion; } }
-        public static string DeviceHardwareVersion { get { string.IsNullOrEmpty(deviceHardwareVersion); return deviceHardwareVersion; } }
+        public static string DeviceHardwareVersion { get { return deviceHardwareVersion; } }
         public static string CellularMobileOperator { get { return cellularMobileOperator; } }
         public static string Platform { get { return platform; } }
         public static string OSVersion { get { return osVersion; } }

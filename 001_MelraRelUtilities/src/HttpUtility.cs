@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
-using System.ServiceModel;
 using System.Text;
 using System.Net.NetworkInformation;
 
