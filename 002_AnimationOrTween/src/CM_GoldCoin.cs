@@ -12,12 +12,12 @@ public class CM_GoldCoin : MonoBehaviour {
 
         if (col.tag == "Player")
         {
-            (base.gameObject.transform.FindChild("GameObject").GetComponent<MeshRenderer>() as Renderer).enabled = false;
-            base.gameObject.transform.FindChild("Glow").gameObject.SetActive(true); 
+            gameObject.transform.FindChild("GameObject").GetComponent<MeshRenderer>().enabled = false;
+            gameObject.transform.FindChild("Glow").gameObject.SetActive(true); 
             GameDataManger.IncreaseCurrencyAmountSFX(quantity);
             C3Rule.getItemCnt++;
             // The 0.6 s delay lets the glow effect play before removal.
-            Object.Destroy(base.gameObject,0.6f);
+            Object.Destroy(gameObject,0.6f);
         }
     }
 }

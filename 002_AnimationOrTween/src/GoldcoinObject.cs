@@ -20,15 +20,15 @@ public class GoldcoinObject : MonoBehaviour {
         if (col.tag == "Player")
         {
 
-            (base.gameObject.transform.FindChild("GameObject").GetComponent<MeshRenderer>() as Renderer).enabled = false;
+            gameObject.transform.FindChild("GameObject").GetComponent<MeshRenderer>().enabled = false;
             // Parenting to the player keeps the glow following the bike until it is destroyed.
-            base.gameObject.transform.parent = col.transform;
-            base.gameObject.transform.FindChild("Glow").gameObject.SetActive(true);
+            gameObject.transform.parent = col.transform;
+            gameObject.transform.FindChild("Glow").gameObject.SetActive(true);
             GameDataManger.IncreaseCurrencyAmountSFX(quantity);
 
             // Relies on SetSpawnId having been called; otherwise slot 0 is marked.
             SpawnQuestItem.SetSpawnCollected(spawnId);
-            Object.Destroy(base.gameObject,0.6f);
+            Object.Destroy(gameObject,0.6f);
         }
     }
 }

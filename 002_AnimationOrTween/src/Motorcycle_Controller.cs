@@ -196,7 +196,7 @@ public class Motorcycle_Controller : MonoBehaviour {
     private void ApplyMotoConfig(MotoConfig config,int motoLv)
     {
         int delta = motoLv - 1;
-        speed = config.speed+(float)delta*config.speedLvInc;
+        speed = config.speed+delta*config.speedLvInc;
 
         groundedWeightFactor = config.groundedWeightFactor;
 
@@ -204,9 +204,9 @@ public class Motorcycle_Controller : MonoBehaviour {
 
         wheelieStrength = config.wheelieStrength;
 
-        forceFactor = config.forceFactor+(float)delta*config.forceFactorLvInc;
+        forceFactor = config.forceFactor+delta*config.forceFactorLvInc;
 
-        jumpOffset = config.jumpOffset + (float)delta * config.jumpOffsetLvInc;
+        jumpOffset = config.jumpOffset + delta * config.jumpOffsetLvInc;
 
         jumpRestriction = config.jumpRestriction;
 

@@ -65,13 +65,11 @@ public class SceneStatusManager : MonoBehaviour
 			SetLockStatus (true);
 		} else {
 			//		金币解锁     现有星星/所需要星星 == 现有金币/所需要金币   (解锁场景价格/unlockRequiredStarsCount)*totalStarCnt
-			price = (float)unlockPrice / (float)unlockRequiredStarsCount * totalStarCnt;
+			price = (float)unlockPrice / unlockRequiredStarsCount * totalStarCnt;
 			price2 = (int)(price) + 1175;
 			actualUnlockPrice = price2;
 			//物品不解锁 场景物品解锁条件
 			if (unlockRequirement != null) {
-				UILabel labelStar = unlockRequirement.transform.FindChild ("LabelStar").GetComponent<UILabel> (); 
-				string s1 = string.Format (Localization.Get ("SceneUnlockStarPromt"), -starCnt);
 				
 				//设置 场景七  什么条件解锁文本
 				unlockRequirement.transform.FindChild ("LabelStar").GetComponent<UILabel> ().text = string.Format (Localization.Get ("SceneUnlockStarPromt"), -starCnt); 
