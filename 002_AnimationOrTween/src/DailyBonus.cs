@@ -29,10 +29,9 @@ public class DailyBonus : MonoBehaviour
             days = System.DateTime.Now.Subtract(System.DateTime.Parse(lastStr)).TotalDays;
             if (days <= 1)
             {   
-                // Expects a FingerConduct object two levels up in the hierarchy; index 0 is the
-                // BuyMotoBtn hint.
+                // Expects a FingerConduct object two levels up in the hierarchy.
                 Finger = this.transform.parent.parent.FindChild("FingerConduct").gameObject;
-                if (Finger.GetComponent<FingerConduct>().CheckConductIsShow(0))
+                if (Finger.GetComponent<FingerConduct>().CheckConductIsShow((int)FingerConduct.FingerConductType.BuyMotoBtn))
                 {
                     Finger.GetComponent<FingerConduct>().ShowConduct(FingerConduct.FingerConductType.BuyMotoBtn);
                 }
@@ -121,7 +120,7 @@ public class DailyBonus : MonoBehaviour
             GameDataManger.ShowTipMessageShow(TipMsgType.Receive);
 
             Finger = this.transform.parent.parent.FindChild("FingerConduct").gameObject;
-            if (Finger.GetComponent<FingerConduct>().CheckConductIsShow(0))
+            if (Finger.GetComponent<FingerConduct>().CheckConductIsShow((int)FingerConduct.FingerConductType.BuyMotoBtn))
             {
                 Finger.GetComponent<FingerConduct>().ShowConduct(FingerConduct.FingerConductType.BuyMotoBtn);
             }

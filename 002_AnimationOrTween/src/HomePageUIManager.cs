@@ -132,11 +132,11 @@ public class HomePageUIManager : MonoBehaviour {
                 scenes.SetActive(false);
                 GameConfig.currentMode = SceneMode.LevelDetails;
 
-                // If guide step 4 is showing, it is closed and the level-select hint shown next;
+                // If the chapter hint is showing, it is closed and the level-select hint shown next;
                 // otherwise every hint is hidden.
-                if (Finger.GetComponent<FingerConduct>().CheckConductIsShow(4))
+                if (Finger.GetComponent<FingerConduct>().CheckConductIsShow((int)FingerConduct.FingerConductType.SelectScene))
                 {
-                    Finger.GetComponent<FingerConduct>().CloseConduct(4);
+                    Finger.GetComponent<FingerConduct>().CloseConduct((int)FingerConduct.FingerConductType.SelectScene);
                     Finger.GetComponent<FingerConduct>().ShowConduct(FingerConduct.FingerConductType.SelectLevel);
                 }
                 else
@@ -168,9 +168,9 @@ public class HomePageUIManager : MonoBehaviour {
 	        {
 	            case "Play" :
 	            case "DetailsPic" :
-	                if (Finger.GetComponent<FingerConduct>().CheckConductIsShow(3))
+	                if (Finger.GetComponent<FingerConduct>().CheckConductIsShow((int)FingerConduct.FingerConductType.SelectSceneBtn))
                     {
-                        Finger.GetComponent<FingerConduct>().CloseConduct(3);
+                        Finger.GetComponent<FingerConduct>().CloseConduct((int)FingerConduct.FingerConductType.SelectSceneBtn);
                         Finger.GetComponent<FingerConduct>().ShowConduct(FingerConduct.FingerConductType.SelectScene);
                     }
                     else
@@ -182,9 +182,8 @@ public class HomePageUIManager : MonoBehaviour {
 	            case "Motor" :
 	                UIStatusChange(false, true, false, false, false, false, false);
 
-                    // Guide step 1 (buying a bike) hands over to the buy-bike hint once the garage
-                    // opens.
-                    if (Finger.GetComponent<FingerConduct>().CheckConductIsShow(1))
+                    // A pending buy-bike step shows its hint once the garage opens.
+                    if (Finger.GetComponent<FingerConduct>().CheckConductIsShow((int)FingerConduct.FingerConductType.BuyMoto))
                     {
                         Finger.GetComponent<FingerConduct>().ShowConduct(FingerConduct.FingerConductType.BuyMoto);
                     }
@@ -221,13 +220,13 @@ public class HomePageUIManager : MonoBehaviour {
 
     private void ConductSet()
     {
-        // On the other tabs the hint points back to the garage button while step 1 is pending, or
-        // to the chapter button while step 4 is pending.
-        if (Finger.GetComponent<FingerConduct>().CheckConductIsShow(1))
+        // On the other tabs the hint points back to the garage button while buying a bike is
+        // pending, or to the chapter button while choosing a chapter is pending.
+        if (Finger.GetComponent<FingerConduct>().CheckConductIsShow((int)FingerConduct.FingerConductType.BuyMoto))
         {
             Finger.GetComponent<FingerConduct>().ShowConduct(FingerConduct.FingerConductType.BuyMotoBtn);
         }
-        else if (Finger.GetComponent<FingerConduct>().CheckConductIsShow(4))
+        else if (Finger.GetComponent<FingerConduct>().CheckConductIsShow((int)FingerConduct.FingerConductType.SelectScene))
         {
             Finger.GetComponent<FingerConduct>().ShowConduct(FingerConduct.FingerConductType.SelectSceneBtn);
         }

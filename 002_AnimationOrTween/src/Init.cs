@@ -27,8 +27,7 @@ public class Init : MonoBehaviour {
 		GameDataManger.SetLanguageStatus(language);
 
 
-        // -1 is Unity's SleepTimeout.NeverSleep, keeping the screen on.
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		// The default gravity is saved before any scene changes it, so it can be restored.
 		ChangeGravity.originalGravitySetting = Physics.gravity;
 		Application.LoadLevel("GameMainScene");

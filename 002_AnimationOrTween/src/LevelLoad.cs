@@ -37,9 +37,9 @@ public class LevelLoad : MonoBehaviour {
 			if(GameConfig.currentLevel!=SceneManager.exitLevel){
 				SpawnQuestItem.ResetSpawnCollected();
 			}
-            if (Finger.GetComponent<FingerConduct>().CheckConductIsShow(5))
+            if (Finger.GetComponent<FingerConduct>().CheckConductIsShow((int)FingerConduct.FingerConductType.SelectLevel))
             {
-                Finger.GetComponent<FingerConduct>().CloseConduct(5);
+                Finger.GetComponent<FingerConduct>().CloseConduct((int)FingerConduct.FingerConductType.SelectLevel);
             }
             else
             {

@@ -141,16 +141,16 @@ public class MotorStatus : MonoBehaviour {
     }
 
     /// <summary>
-    /// After the first bike purchase the guide steps 0 and 1 end, and the upgrade hint shows if
-    /// step 2 is pending.
+    /// After the first bike purchase both buy-bike steps end, and the upgrade hint shows if that
+    /// step is pending.
     /// </summary>
     private void ShowConduct()
     {
-        if (Finger.GetComponent<FingerConduct>().CheckConductIsShow(1))
+        if (Finger.GetComponent<FingerConduct>().CheckConductIsShow((int)FingerConduct.FingerConductType.BuyMoto))
         {
-            Finger.GetComponent<FingerConduct>().CloseConduct(0);
-            Finger.GetComponent<FingerConduct>().CloseConduct(1);
-            if (Finger.GetComponent<FingerConduct>().CheckConductIsShow(2))
+            Finger.GetComponent<FingerConduct>().CloseConduct((int)FingerConduct.FingerConductType.BuyMotoBtn);
+            Finger.GetComponent<FingerConduct>().CloseConduct((int)FingerConduct.FingerConductType.BuyMoto);
+            if (Finger.GetComponent<FingerConduct>().CheckConductIsShow((int)FingerConduct.FingerConductType.UpgradeMoto))
             {
                 Finger.GetComponent<FingerConduct>().ShowConduct(FingerConduct.FingerConductType.UpgradeMoto);
             }

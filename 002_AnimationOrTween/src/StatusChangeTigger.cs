@@ -69,19 +69,19 @@ public class StatusChangeTigger : MonoBehaviour
                     GameConfig.motorbikeIndex = currentIndex;
                     GameDataManger.SetMotoIndex(GameConfig.motorbikeIndex);
                     col.gameObject.GetComponent<MotorStatus>().SetUpgradeUI(true);
-                    if (Finger.GetComponent<FingerConduct>().CheckConductIsShow(2))
+                    if (Finger.GetComponent<FingerConduct>().CheckConductIsShow((int)FingerConduct.FingerConductType.UpgradeMoto))
                     {
                         Finger.GetComponent<FingerConduct>().ShowConduct(FingerConduct.FingerConductType.UpgradeMoto);
                     }
 
-                    if (Finger.GetComponent<FingerConduct>().CheckConductIsShow(1))
+                    if (Finger.GetComponent<FingerConduct>().CheckConductIsShow((int)FingerConduct.FingerConductType.BuyMoto))
                     {
                         Finger.GetComponent<FingerConduct>().ShowConduct(FingerConduct.FingerConductType.BuyMoto);
                     }
                 }
                 else
                 {
-                    if (Finger.GetComponent<FingerConduct>().CheckConductIsShow(2) && Finger.GetComponent<FingerConduct>().CheckConductIsShow(1))
+                    if (Finger.GetComponent<FingerConduct>().CheckConductIsShow((int)FingerConduct.FingerConductType.UpgradeMoto) && Finger.GetComponent<FingerConduct>().CheckConductIsShow((int)FingerConduct.FingerConductType.BuyMoto))
                     {
                         Finger.GetComponent<FingerConduct>().ShowConduct(FingerConduct.FingerConductType.BuyMoto);
                     }

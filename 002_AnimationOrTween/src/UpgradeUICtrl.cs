@@ -63,8 +63,8 @@ public class UpgradeUICtrl : MonoBehaviour {
 
 	//增加判断让FingerConduct关闭当前
 	private void ConductIsShow ()  {
-		if(Finger.GetComponent<FingerConduct>().CheckConductIsShow(2)){
-			Finger.GetComponent<FingerConduct>().CloseConduct(2);
+		if(Finger.GetComponent<FingerConduct>().CheckConductIsShow((int)FingerConduct.FingerConductType.UpgradeMoto)){
+			Finger.GetComponent<FingerConduct>().CloseConduct((int)FingerConduct.FingerConductType.UpgradeMoto);
 			Finger.GetComponent<FingerConduct>().ShowConduct(FingerConduct.FingerConductType.SelectSceneBtn);
 		}
 	}
