@@ -1,4 +1,4 @@
-// Issue 2: the finger hints (J33) and the level objects that need no game data (J28).
+// The finger hints and the level objects that need no game data.
 using UnityEngine;
 using Xunit;
 

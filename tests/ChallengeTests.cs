@@ -1,5 +1,5 @@
-// Issue 7: choosing and paying for a challenge (J23), the four challenge rules (J24) and the prize
-// wheel (J25). The challenge levels' objects are the host's part, built here as the levels hold them.
+// Choosing and paying for a challenge, the four challenge rules and the prize wheel. The challenge
+// levels' objects are the host's part, built here as the levels hold them.
 using UnityEngine;
 using Xunit;
 

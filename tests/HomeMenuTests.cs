@@ -1,5 +1,5 @@
-// Issue 4: the home menu (J7), chapters (J8), levels (J9), garage (J10), upgrades (J11), rider
-// outfits (J12) and unlocking with gold (J13), in the main menu scene as the host builds it.
+// The home menu, chapters, levels, garage, upgrades, rider outfits and unlocking with gold, in the
+// main menu scene as the host builds it.
 using UnityEngine;
 using Xunit;
 

@@ -1,5 +1,5 @@
-// Issue 6: the level run (J26), in-level save and load (J27) and the skill tip (J28), in the
-// "GamePlay" scene as the host builds it.
+// The level run, in-level save and load and the skill tip, in the "GamePlay" scene as the host
+// builds it.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Issue 10: the library's jobs (L1 to L4), against the stand-in server on 127.0.0.1.
+// The library's jobs, against the stand-in server on 127.0.0.1.
 using System.Collections.Concurrent;
 using System.Text;
 using MelraRel.Utilities;

@@ -1,5 +1,5 @@
-// Issue 3: the jobs that end in GameDataManger and GameConfig: daily bonus (J3), novice and
-// holiday gifts (J4, J5), currency and tips (J6), settings (J19), statistics (J20) and rating (J29).
+// The jobs that end in GameDataManger and GameConfig: daily bonus, novice and holiday gifts,
+// currency and tips, settings, statistics and rating.
 using UnityEngine;
 using Xunit;
 

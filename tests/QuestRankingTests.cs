@@ -1,4 +1,4 @@
-// Issue 8: the ranking (J21) and the daily quests with their rows, badge and pickups (J22).
+// The ranking and the daily quests with their rows, badge and pickups.
 using UnityEngine;
 using Xunit;
 

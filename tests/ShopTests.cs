@@ -1,5 +1,5 @@
-// Issue 5: buying gold when short (J13), gold packs (J14), promo bundles (J15), saves for gold
-// (J16), removing ads (J17) and purchase records (J18), through the billing stand-in.
+// Buying gold when short, gold packs, promo bundles, saves for gold, removing ads and purchase
+// records, through the billing stand-in.
 using UnityEngine;
 using Xunit;
 

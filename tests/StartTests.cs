@@ -1,5 +1,4 @@
-// Issue 9: the start (J1), the splash screen (J2), the update check (J30), quit and promotion
-// (J31), analytics and ad bridges (J32).
+// The start, the splash screen, the update check, quit and promotion, analytics and ad bridges.
 using UnityEngine;
 using Xunit;
 
