@@ -1,12 +1,10 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 public class HomePageUI : MonoBehaviour {
 
     private GameObject[] menuObject;
     private UIButton[] menuButton;
     private Color buttonUnPoint;//定义未点击Button颜色
-    private static Dictionary<string, int> br;
 
 	// Use this for initialization
 	void Awake () {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Home menu controller. NGUI button events reach UIActive and UIUnActive by message; each panel is
@@ -33,7 +32,6 @@ public class HomePageUIManager : MonoBehaviour {
     public GameObject Challenge;
     public GameObject rank;
     public GameObject videoAd;
-    private static Dictionary<string, int> bs;
 
     private SceneMode modeBeforeStore;
     private bool setMotorSlide = true;

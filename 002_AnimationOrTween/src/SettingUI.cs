@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 	
 /// <summary>
@@ -12,8 +11,6 @@ public class SettingUI : MonoBehaviour
 	private UIButton languageChinese;
 	private UIButton languageEnglish;
 	private UIButton sound;
-	
-	private static Dictionary<string,int> bw;
 	
 	bool isSound = true;
 	bool isControl = true;
