@@ -1,5 +1,7 @@
-[UnityEngine.AddComponentMenu("Camera-Control/Mouse Look")]
-public class MainCameraController : UnityEngine.MonoBehaviour {
+using UnityEngine;
+
+[AddComponentMenu("Camera-Control/Mouse Look")]
+public class MainCameraController : MonoBehaviour {
 	
 	public enum RotationAxes { MouseXAndY = 0, MouseX = 1, MouseY = 2 }
     public RotationAxes axes = RotationAxes.MouseXAndY;
@@ -22,26 +24,26 @@ public class MainCameraController : UnityEngine.MonoBehaviour {
             // Yaw is accumulated from the current angle, while pitch is kept in its own field so
             // it can be clamped. Reading pitch back from euler angles would wrap to 0–360 and
             // break the clamp.
-            float rotationX = transform.localEulerAngles.y + UnityEngine.Input.GetAxis("Mouse X") * sensitivityX;
+            float rotationX = transform.localEulerAngles.y + Input.GetAxis("Mouse X") * sensitivityX;
 			
-            rotationY += UnityEngine.Input.GetAxis("Mouse Y") * sensitivityY;
-            rotationY = UnityEngine.Mathf.Clamp (rotationY, minimumY, maximumY);
+            rotationY += Input.GetAxis("Mouse Y") * sensitivityY;
+            rotationY = Mathf.Clamp (rotationY, minimumY, maximumY);
 			
             // Pitch is negated so that moving the mouse up tilts the view up.
-            transform.localEulerAngles = new UnityEngine.Vector3(-rotationY, rotationX, 0);
+            transform.localEulerAngles = new Vector3(-rotationY, rotationX, 0);
         }
         else if (axes == RotationAxes.MouseX)
         {
             // This mode rotates at a constant sensitivityX degrees per second and ignores mouse
             // input.
-            transform.Rotate(0, UnityEngine.Time.deltaTime * sensitivityX, 0);
+            transform.Rotate(0, Time.deltaTime * sensitivityX, 0);
         }
         else
         {
-            rotationY += UnityEngine.Input.GetAxis("Mouse Y") * sensitivityY;
-            rotationY = UnityEngine.Mathf.Clamp (rotationY, minimumY, maximumY);
+            rotationY += Input.GetAxis("Mouse Y") * sensitivityY;
+            rotationY = Mathf.Clamp (rotationY, minimumY, maximumY);
 
-            transform.localEulerAngles = new UnityEngine.Vector3(-rotationY, transform.localEulerAngles.y, 0);
+            transform.localEulerAngles = new Vector3(-rotationY, transform.localEulerAngles.y, 0);
         }
     }
 	
