@@ -135,7 +135,6 @@ namespace MelraRel.Utilities
             string server = storage.Get<string>("_geo_server");
             string reg = storage.Get<string>("_geo_reg");
             string keys_string = storage.Get<string>("_geo_keys");
-            Action<bool> onUpdateGeoCompleted = null;
 
             // The first call always refreshes the rule, as does any call where the server, pattern
             // or key list is missing or the server is not an absolute URI.
@@ -144,7 +143,7 @@ namespace MelraRel.Utilities
                 // Cleared before the refresh so the recursive call after a successful update goes
                 // to the download branch instead of refreshing again.
                 firstLocate = false;
-                if (onUpdateGeoCompleted == null) onUpdateGeoCompleted = delegate (bool success)
+                Action<bool> onUpdateGeoCompleted = delegate (bool success)
                 {
                     if (success)
                     {
